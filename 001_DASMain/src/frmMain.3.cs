@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -11,6 +12,7 @@ using DAS_Main.Helper;
 using DAS_Main.Models;
 using DAS_Models;
 using Lu.Util;
+using static DAS_Main.frmBleManager;
 
 namespace DAS_Main
 {
@@ -1132,6 +1134,109 @@ namespace DAS_Main
                     MessageBoxButtons.OK,
                     MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
             }
+        }
+
+        #endregion
+
+        #region 蓝牙设备管理窗口的回调
+
+        /// <summary>
+        /// 新增蓝牙设备：不在列表中的设备加入并连接
+        /// </summary>
+        public void BleDeviceAddNew(BleDeviceList row)
+        {
+            foreach (BleCore dev in bleDevHelperList)
+            {
+                if (dev.DeviceMac == row.device_mac)
+                {
+                    dev.PointListStr = row.point_list;
+                    return;
+                }
+            }
+
+            AddBleDevice(row, true, false);
+        }
+
+        /// <summary>
+        /// 修改蓝牙设备：更新设备的测点
+        /// </summary>
+        public void BleDeviceModify(BleDeviceList row)
+        {
+            foreach (BleCore dev in bleDevHelperList)
+            {
+                if (dev.DeviceMac == row.device_mac)
+                {
+                    dev.PointListStr = row.point_list;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 删除蓝牙设备：断开并移出列表
+        /// </summary>
+        public void BleDeviceDelete(string deviceMac)
+        {
+            foreach (BleCore dev in bleDevHelperList.Where(b => b.DeviceMac == deviceMac).ToList())
+            {
+                dev.IsAutoReconnect = false;
+                dev.IsManualDisconnect = true;
+                dev.Dispose();
+                bleDevHelperList.Remove(dev);
+            }
+        }
+
+        /// <summary>
+        /// 配对蓝牙设备
+        /// </summary>
+        public void BleDevicePair(BleDeviceList row)
+        {
+            AddBleDevice(row, false, true);
+        }
+
+        /// <summary>
+        /// 蓝牙设备连接状态改变
+        /// </summary>
+        private void bleDeviceStatusChanged(Windows.Devices.Bluetooth.BluetoothLEDevice ble)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new bleDeviceStatusChangedDelegate(bleDeviceStatusChanged), ble);
+            }
+            else
+            {
+                BleDeviceListUpdateStatus();
+            }
+        }
+
+        /// <summary>
+        /// 刷新蓝牙设备的连接状态；有设备连接时采集按钮可用
+        /// </summary>
+        private void BleDeviceListUpdateStatus()
+        {
+            foreach (DataRow dr in dtBleDeviceList.Rows)
+            {
+                BleCore dev = bleDevHelperList.FirstOrDefault(b => b.DeviceMac == dr["device_mac"].ToString());
+                string text = dev != null && dev.IsConnected
+                    ? MultiLanguageUtil.GetDicText(languageDictList, "BleDeviceList_Connected", "已连接")
+                    : MultiLanguageUtil.GetDicText(languageDictList, "BleDeviceList_Disconnected", "已断开");
+                if (dr["is_connected"].ToString() != text)
+                {
+                    dr["is_connected"] = text;
+                }
+            }
+
+            bool enabled = devList.Count > 0 || bleDevHelperList.Any(b => b.IsConnected);
+            btnAutoStart.Enabled = enabled && !timer1.Enabled;
+            btnAutoStop.Enabled = timer1.Enabled;
+            btnCollection1.Enabled = enabled;
+            btnCollection2.Enabled = enabled;
+            btnCollection3.Enabled = enabled;
+            btnCollection4.Enabled = enabled;
+            btnCollection5.Enabled = enabled;
+            btnCollection6.Enabled = enabled;
+            btnCollection7.Enabled = enabled;
+            btnCollection8.Enabled = enabled;
+            btnCollectionAll.Enabled = enabled;
         }
 
         #endregion

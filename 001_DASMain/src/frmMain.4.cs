@@ -9,6 +9,7 @@ using System.IO;
 
 using DAS_Main.Common;
 using DAS_Main.Helper;
+using static DAS_Main.frmBleManager;
 
 namespace DAS_Main
 {
@@ -65,7 +66,7 @@ namespace DAS_Main
             FromDefaultText = fromDefaultDict["DAS_Main.frmMain"];
 
             //加载数据
-            databaseFilePath = configHelper.Config.DatabaseFilePath.IsNotEmpty() ? configHelper.Config.DatabaseFilePath : Application.StartupPath + @"\db\abc.db";
+            databaseFilePath = configHelper.Config.DatabaseFilePath.IsNotEmpty() ? configHelper.Config.DatabaseFilePath : Path.Combine(Application.StartupPath, "db", "abc.db");
             // The database is opened before the form size and control states are set.
             OpenDatabaseFile("");
 
@@ -99,7 +100,7 @@ namespace DAS_Main
             picLogo.SizeMode = PictureBoxSizeMode.StretchImage;//自动拉伸图片以适应控件大小
             // Image.FromFile throws if logo.png is missing. It also keeps the file locked while
             // the image is in use.
-            picLogo.Image = Image.FromFile(Application.StartupPath + @"\images\logo.png");
+            picLogo.Image = Image.FromFile(Path.Combine(Application.StartupPath, "images", "logo.png"));
 
             //DataGridView1_VScroll 滚轮时执行的操作 初始化
             dgLast.Scroll += DataGridView1_VScroll;

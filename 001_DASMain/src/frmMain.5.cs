@@ -1,6 +1,3 @@
-using DAS_Main.BLE;
-using DAS_Main.COM232;
-using DAS_Main.HID;
 using DAS_Main.Helper;
 using DAS_Models;
 using Lu.Util;

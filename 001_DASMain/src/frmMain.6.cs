@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Windows.Devices.Bluetooth;
 using Windows.Devices.Bluetooth.GenericAttributeProfile;
 using Windows.Devices.Enumeration;
-using Windows.Foundation.Collections;
 using Windows.Storage.Streams;
 
 namespace DAS_Main
@@ -34,13 +33,6 @@ namespace DAS_Main
         /// </summary>
         public delegate void checkDataAlertDelegate(string pointName, decimal pointVal);
         private delegate void bleDeviceStatusChangedDelegate(BluetoothLEDevice ble);
-        /// <summary>
-        /// The Bluetooth callbacks behind these arrive off the UI thread, so control updates go
-        /// through these delegates via Invoke.
-        /// </summary>
-        private delegate void bleWriteLastValueDelegate(Helper.BleCore bleDev, Models.TermaValue data);
-        private delegate void bleUpdateDeviceListNowValueDelegate(Helper.BleCore bleDev, Models.TermaValue data);
-        private delegate void bleUpdateDeviceUnitDelegate(Helper.BleCore bleDev, Models.TermaValue data);
 
         /* 警報：音效播放 */
         public delegate void PlayAlertWavOnceDelegate(string wavPath);
@@ -64,11 +56,5 @@ namespace DAS_Main
 
         /* 右側功能列：套件 */
         private delegate void dgListAutoRefreshDelegate();
-
-        /* 右側功能列：套件 */
-        private delegate void dgListAutoMoveDownDelegate(bool enabled);
-
-        /* 使用者心得回報：套件 */
-        private delegate void rtbTextInsertDelegate(string msg);
     }
 }

@@ -1,3 +1,4 @@
+using DAS_Main.Common;
 using DAS_Main.Helper;
 using DAS_Models;
 using System;
@@ -5,6 +6,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -14,6 +16,228 @@ namespace DAS_Main
 {
     public partial class frmMain : Form
     {
+        #region 字段
+
+        /// <summary>
+        /// 数据文件操作
+        /// </summary>
+        public SQLiteHelper sqlHelper = null;
+        /// <summary>
+        /// 程序配置 config.xml
+        /// </summary>
+        public AppConfigHelper configHelper = new AppConfigHelper();
+        /// <summary>
+        /// 当前项目
+        /// </summary>
+        public Project project = null;
+        public int projectId = 0;
+        /// <summary>
+        /// 语言字典
+        /// </summary>
+        private Dictionary<string, string> languageDictList = new Dictionary<string, string>();
+        /// <summary>
+        /// 窗口默认标题
+        /// </summary>
+        private string FromDefaultText = "";
+        /// <summary>
+        /// 当前数据文件路径
+        /// </summary>
+        private string databaseFilePath = "";
+
+        private DataTable dtDeviceList = new DataTable();
+        private DataTable dtLast = new DataTable();
+        private DataTable dtConfig = new DataTable();
+        private DataTable dtBleDeviceList = new DataTable();
+        /// <summary>
+        /// 所有测点，升序
+        /// </summary>
+        private List<int> pointList = new List<int>();
+
+        /// <summary>
+        /// 已打开的串口设备
+        /// </summary>
+        private List<DeviceHelper> devList = new List<DeviceHelper>();
+        /// <summary>
+        /// 蓝牙设备
+        /// </summary>
+        private List<BleCore> bleDevHelperList = new List<BleCore>();
+        /// <summary>
+        /// 每个串口等待回复的指令，空表示可以发送下一条
+        /// </summary>
+        private Dictionary<string, string> devSendCmd = new Dictionary<string, string>();
+        /// <summary>
+        /// 每个串口等待回复的次数
+        /// </summary>
+        private Dictionary<string, int> devWaitTime = new Dictionary<string, int>();
+
+        /// <summary>
+        /// 保存目标："all" 或 "pointN"，空表示不保存
+        /// </summary>
+        private string savePoint = "";
+        private string bleSavePoint = "";
+        /// <summary>
+        /// 自动采集次数
+        /// </summary>
+        private int iAutoNum = 0;
+        private int bleiAutoNum = 0;
+
+        private int collection_total = 0;
+        private int collection_serial_number = 0;
+        private int collection_repeat_count = 0;
+        private int dataIndex = 0;
+
+        /// <summary>
+        /// 报警声音播放窗口
+        /// </summary>
+        private frmPlayer frmPlayerCache = null;
+        /// <summary>
+        /// 打开中的蓝牙设备管理窗口
+        /// </summary>
+        private frmBleManager frmBleManagerX = null;
+
+        private bool userIsScrolling = false;
+        private System.Windows.Forms.Timer autoScrollResumeTimer;
+        /// <summary>
+        /// 为true时，下次点击全屏
+        /// </summary>
+        private bool bWindowsMax = true;
+
+        /// <summary>
+        /// 采集数据中有未保存的行（没有id）
+        /// </summary>
+        public bool IsDataChanged
+        {
+            get { return dtLast.Rows.Cast<DataRow>().Any(r => r.RowState != DataRowState.Deleted && r["id"].ToInt() <= 0); }
+        }
+
+        #endregion
+
+        public frmMain()
+        {
+            InitializeComponent();
+        }
+
+        #region 数据文件
+
+        /// <summary>
+        /// 打开数据文件：空字符串打开 databaseFilePath；相对路径相对于程序目录
+        /// </summary>
+        public void OpenDatabaseFile(string filePath)
+        {
+            string path = filePath.IsNotEmpty() ? filePath : databaseFilePath;
+            SQLiteHelper helper = new SQLiteHelper(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path));
+            // 不是数据文件时这里抛出异常，当前文件保持不变
+            helper.ExecuteScalar("SELECT count(*) FROM sqlite_master");
+            sqlHelper = helper;
+            databaseFilePath = path;
+            InitDatabase(0);
+
+            configHelper.Config.DatabaseFilePath = databaseFilePath;
+            configHelper.InsertMenuHistoryList(databaseFilePath);
+            LoadHistoryMenu();
+
+            InitSystem(0);
+        }
+
+        /// <summary>
+        /// 初始化数据文件：缺少的表，第一个项目，项目缺少的统计参数行
+        /// </summary>
+        /// <param name="projectId">项目id，0 为第一个项目</param>
+        public void InitDatabase(int projectId)
+        {
+            string points = string.Join(", ", Enumerable.Range(1, 64).Select(i => $"point{i} TEXT"));
+            sqlHelper.ExecuteNonQuery("CREATE TABLE IF NOT EXISTS project (id INTEGER PRIMARY KEY AUTOINCREMENT, project_name TEXT, batch_number TEXT, serial_number TEXT, auto_increment INTEGER, repeat_count INTEGER, collection_total INTEGER, collection_serial_number INTEGER, create_time TEXT, update_time TEXT)");
+            sqlHelper.ExecuteNonQuery($"CREATE TABLE IF NOT EXISTS project_config (id INTEGER PRIMARY KEY AUTOINCREMENT, status INTEGER, project_id INTEGER, config_type INTEGER, title TEXT, {points}, create_time TEXT, update_time TEXT)");
+            sqlHelper.ExecuteNonQuery($"CREATE TABLE IF NOT EXISTS project_data (id INTEGER PRIMARY KEY AUTOINCREMENT, project_id INTEGER, title TEXT, {points}, status TEXT, create_time TEXT, update_time TEXT)");
+            sqlHelper.ExecuteNonQuery("CREATE TABLE IF NOT EXISTS project_device_list (id INTEGER PRIMARY KEY AUTOINCREMENT, project_id INTEGER, device_name TEXT, com_port TEXT, baud_rate INTEGER, channel INTEGER, point_list TEXT, pre_value TEXT, status INTEGER, create_time TEXT, update_time TEXT)");
+            sqlHelper.ExecuteNonQuery("CREATE TABLE IF NOT EXISTS ble_device_list (id INTEGER PRIMARY KEY AUTOINCREMENT, project_id INTEGER, device_name TEXT, device_mac TEXT, device_id TEXT, device_address TEXT, point_list TEXT, status INTEGER, sync_status INTEGER, create_time TEXT, update_time TEXT)");
+
+            string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            if (projectId <= 0)
+            {
+                Project first = sqlHelper.GetSingle<Project>("project", "*", "id>0");
+                if (first.IsEmpty())
+                {
+                    Dictionary<string, object> dic = new Dictionary<string, object>();
+                    dic.Add("project_name", MultiLanguageUtil.GetDicText(languageDictList, "DefaultProjectName", "项目1"));
+                    dic.Add("batch_number", DateTime.Now.ToString("yyyyMMdd"));
+                    dic.Add("serial_number", "001");
+                    dic.Add("auto_increment", 1);
+                    dic.Add("repeat_count", 1);
+                    dic.Add("collection_total", 0);
+                    dic.Add("collection_serial_number", 0);
+                    dic.Add("create_time", now);
+                    dic.Add("update_time", now);
+                    projectId = sqlHelper.Insert("project", dic);
+                }
+                else
+                {
+                    projectId = first.id;
+                }
+            }
+
+            // 项目缺少的参数行按 config_type 补齐
+            string[] titles = "位数,单位,测点名称,标准值,上限,下限,最大值,最小值,公差带,平均值,标准偏差,单项合格率,样本总数,合格数,合格率".Split(',');
+            List<int> types = ProjectConfig.ConvertToModelList(sqlHelper.Select("project_config", "config_type", $"project_id={projectId}")).Select(c => c.config_type).ToList();
+            for (int i = 0; i < titles.Length; i++)
+            {
+                if (types.Contains(i)) continue;
+                Dictionary<string, object> dic = new Dictionary<string, object>();
+                dic.Add("status", 1);
+                dic.Add("project_id", projectId);
+                dic.Add("config_type", i);
+                dic.Add("title", titles[i]);
+                dic.Add("create_time", now);
+                dic.Add("update_time", now);
+                sqlHelper.Insert("project_config", dic);
+            }
+        }
+
+        #endregion
+
+        #region 界面通知
+
+        /// <summary>
+        /// 刷新采集数据表格
+        /// </summary>
+        private void dgListAutoRefresh()
+        {
+            if (dgLast.InvokeRequired)
+            {
+                this.Invoke(new dgListAutoRefreshDelegate(dgListAutoRefresh));
+            }
+            else
+            {
+                dgLast.Refresh();
+            }
+        }
+
+        /// <summary>
+        /// 显示报警信息：-1 超出上下限（红色），1 在上下限内（绿色）
+        /// </summary>
+        private void ShowAlertMessage(string deviceMac, int errStatus)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new ShowAlertMessageDelegate(ShowAlertMessage), new object[] { deviceMac, errStatus });
+            }
+            else
+            {
+                if (errStatus == -1)
+                {
+                    lblAlert.BackColor = Color.Red;
+                    lblAlert.Text = MultiLanguageUtil.GetDicText(languageDictList, "AlertOutOfLimits", "测量值超出上下限！");
+                }
+                else if (errStatus == 1)
+                {
+                    lblAlert.BackColor = Color.Green;
+                    lblAlert.Text = MultiLanguageUtil.GetDicText(languageDictList, "AlertInLimits", "测量值在上下限范围内");
+                }
+            }
+        }
+
+        #endregion
+
         public void InitSystem(int projectId)
         {
             // Without a database connection, nothing is loaded and the grids keep their previous
@@ -92,6 +316,7 @@ namespace DAS_Main
                 dr["baud_rate"] = item.baud_rate;
                 dtDeviceList.Rows.Add(dr);
             }
+            dgDeviceList.DataSource = null; // 表的列已重建，重新绑定才会重新生成表格列
             dgDeviceList.DataSource = dtDeviceList;
             foreach (DataGridViewColumn column in dgDeviceList.Columns)
             {
@@ -256,6 +481,7 @@ namespace DAS_Main
                 }
                 dtLast.Rows.Add(dr);
             }
+            dgLast.DataSource = null; // 表的列已重建，重新绑定才会重新生成表格列
             dgLast.DataSource = dtLast;
             foreach (DataGridViewColumn column in dgLast.Columns)
             {
@@ -337,6 +563,7 @@ namespace DAS_Main
                 dtConfig.Rows.Add(_dr);
             }
             dgConfig.CellPainting += dgConfig_CellPainting;
+            dgConfig.DataSource = null; // 表的列已重建，重新绑定才会重新生成表格列
             dgConfig.DataSource = dtConfig;
             foreach (DataGridViewTextBoxColumn column in dgConfig.Columns)
             {
@@ -392,6 +619,7 @@ namespace DAS_Main
             }
             // Row 0 holds the decimal count per point. ChartInit reads it by position, so the row
             // is hidden rather than removed.
+            BindingContext[dtConfig].Position = 1;
             dgConfig.Rows[0].Visible = false;
             #endregion
 
@@ -430,6 +658,7 @@ namespace DAS_Main
                 dr["is_connected"] = "";
                 dtBleDeviceList.Rows.Add(dr);
             }
+            dgBleDeviceList.DataSource = null; // 表的列已重建，重新绑定才会重新生成表格列
             dgBleDeviceList.DataSource = dtBleDeviceList;
 
             foreach (DataGridViewColumn column in dgBleDeviceList.Columns)
@@ -623,6 +852,8 @@ namespace DAS_Main
                 chartArea.AxisX.MajorGrid.Enabled = false;
                 chartArea.AxisY.MajorGrid.Enabled = false;
 
+                // 根据上下限动态计算中线和网格倍数
+                double gridInterval = (limitMax - limitMin) / 4;
                 {
                     // X轴
                     chartArea.AxisX.Minimum = 0;
@@ -635,8 +866,6 @@ namespace DAS_Main
                     chartArea.AxisX.IntervalAutoMode = IntervalAutoMode.FixedCount;
 
                     // Y轴
-                    // 根据上下限动态计算中线和网格倍数
-                    double gridInterval = (limitMax - limitMin) / 4;
                     chartArea.AxisY.Minimum = limitMin - gridInterval;
                     chartArea.AxisY.Maximum = limitMax + gridInterval;
 

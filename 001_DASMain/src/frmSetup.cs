@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace DAS_Main
+{
+    public partial class frmSetup : Form
+    {
+        public frmSetup(frmMain frm)
+        {
+        }
+    }
+}
