@@ -1037,7 +1037,7 @@ namespace DAS_Main
                 // the rows that are still to be visited.
                 if (dgLast.Rows[i].Selected)
                 {
-                    dgLast.Rows.RemoveAt(i);
+                    dtLast.Rows.RemoveAt(i);
                 }
             }
 
