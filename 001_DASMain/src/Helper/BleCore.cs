@@ -915,7 +915,14 @@ namespace DAS_Main.Helper
 
         private void OnLog(MsgType type, string msg)
         {
-            Log?.Invoke(type, msg);
+            try
+            {
+                Log?.Invoke(type, msg);
+            }
+            catch (Exception)
+            {
+                // 调用者的窗口可能正在关闭，日志不能让扫描或连接的线程出错
+            }
         }
 
         /// <summary>
