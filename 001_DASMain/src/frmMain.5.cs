@@ -282,7 +282,7 @@ namespace DAS_Main {
                 excelHelper.Save(saveFileDialog.FileName);
                 excelHelper.Dispose();
                 CustomMessageBox.Show(
-                    MultiLanguageUtil.GetDicText(languageDictList, "btnExport_Click_Msg3", "导出完成"),
+                    MultiLanguageUtil.GetDicText(languageDictList, "btnExport_Click_Msg5", "导出完成"),
                     MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"),
                     MessageBoxButtons.OK,
                     MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
@@ -315,6 +315,16 @@ namespace DAS_Main {
         }
 
         /// <summary>
+        /// 工具命令｜项目管理
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void mnuProjectManager_Click(object sender, EventArgs e) {
+            frmProjectManager frm = new frmProjectManager(this);
+            frm.ShowDialog();
+            frm.Dispose();
+        }
+        /// <summary>
         /// 工具命令｜显示图形
         /// </summary>
         /// <param name="sender"></param>
@@ -341,7 +351,7 @@ namespace DAS_Main {
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void mnuHelp_Click(object sender, EventArgs e) {
-            var aimPath = Application.StartupPath + "\\help\\doc.pdf";
+            var aimPath = Path.Combine(Application.StartupPath, "help", "doc.pdf");
             // UseShellExecute lets Windows open the file with the program associated with .pdf.
             // The document is expected in the help folder under the startup directory.
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(aimPath) { UseShellExecute = true });

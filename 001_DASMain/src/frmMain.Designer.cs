@@ -112,6 +112,11 @@ namespace DAS_Main
             this.mnuExit = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuSave2 = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuExport2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuTools = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuProjectManager = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuToolsLoadImage = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuQualityReport = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuHelp = new System.Windows.Forms.ToolStripMenuItem();
             this.pnlDevice = new System.Windows.Forms.Panel();
             this.gbComDevice = new System.Windows.Forms.GroupBox();
             this.dgDeviceList = new System.Windows.Forms.DataGridView();
@@ -902,7 +907,9 @@ namespace DAS_Main
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnuFile,
             this.mnuSave2,
-            this.mnuExport2});
+            this.mnuExport2,
+            this.mnuTools,
+            this.mnuHelp});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Padding = new System.Windows.Forms.Padding(5, 2, 0, 2);
@@ -997,6 +1004,44 @@ namespace DAS_Main
             this.mnuExport2.Size = new System.Drawing.Size(51, 24);
             this.mnuExport2.Text = "导出";
             this.mnuExport2.Click += new System.EventHandler(this.mnuExport2_Click);
+            // 
+            // mnuTools
+            // 
+            this.mnuTools.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuProjectManager,
+            this.mnuToolsLoadImage,
+            this.mnuQualityReport});
+            this.mnuTools.Name = "mnuTools";
+            this.mnuTools.Size = new System.Drawing.Size(51, 24);
+            this.mnuTools.Text = "工具";
+            // 
+            // mnuProjectManager
+            // 
+            this.mnuProjectManager.Name = "mnuProjectManager";
+            this.mnuProjectManager.Size = new System.Drawing.Size(144, 26);
+            this.mnuProjectManager.Text = "项目管理";
+            this.mnuProjectManager.Click += new System.EventHandler(this.mnuProjectManager_Click);
+            // 
+            // mnuToolsLoadImage
+            // 
+            this.mnuToolsLoadImage.Name = "mnuToolsLoadImage";
+            this.mnuToolsLoadImage.Size = new System.Drawing.Size(144, 26);
+            this.mnuToolsLoadImage.Text = "显示图形";
+            this.mnuToolsLoadImage.Click += new System.EventHandler(this.mnuToolsLoadImage_Click);
+            // 
+            // mnuQualityReport
+            // 
+            this.mnuQualityReport.Name = "mnuQualityReport";
+            this.mnuQualityReport.Size = new System.Drawing.Size(144, 26);
+            this.mnuQualityReport.Text = "质量报告";
+            this.mnuQualityReport.Click += new System.EventHandler(this.mnuQualityReport_Click);
+            // 
+            // mnuHelp
+            // 
+            this.mnuHelp.Name = "mnuHelp";
+            this.mnuHelp.Size = new System.Drawing.Size(51, 24);
+            this.mnuHelp.Text = "帮助";
+            this.mnuHelp.Click += new System.EventHandler(this.mnuHelp_Click);
             // 
             // pnlDevice
             // 
@@ -1399,6 +1444,11 @@ namespace DAS_Main
         private System.Windows.Forms.ToolStripMenuItem mnuExit;
         private System.Windows.Forms.ToolStripMenuItem mnuSave2;
         private System.Windows.Forms.ToolStripMenuItem mnuExport2;
+        private System.Windows.Forms.ToolStripMenuItem mnuTools;
+        private System.Windows.Forms.ToolStripMenuItem mnuProjectManager;
+        private System.Windows.Forms.ToolStripMenuItem mnuToolsLoadImage;
+        private System.Windows.Forms.ToolStripMenuItem mnuQualityReport;
+        private System.Windows.Forms.ToolStripMenuItem mnuHelp;
         private System.Windows.Forms.Panel pnlDevice;
         private System.Windows.Forms.GroupBox gbComDevice;
         private System.Windows.Forms.DataGridView dgDeviceList;

@@ -129,7 +129,7 @@ namespace DAS_Main
             // 不是数据文件时这里抛出异常，当前文件保持不变
             helper.ExecuteScalar("SELECT count(*) FROM sqlite_master");
             sqlHelper = helper;
-            databaseFilePath = path;
+            databaseFilePath = helper.DataFilePath;
             InitDatabase(0);
 
             configHelper.Config.DatabaseFilePath = databaseFilePath;

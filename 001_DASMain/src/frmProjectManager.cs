@@ -210,6 +210,7 @@ namespace DAS_Main
                 dic.Add("update_time", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 
                 var newid = db.Insert("project", dic);
+                model.id = newid;
 
                 dtProjectList = GetProjectDataList();
                 dgProjectList.DataSource = dtProjectList;
