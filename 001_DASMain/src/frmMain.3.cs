@@ -1145,13 +1145,10 @@ namespace DAS_Main
         /// </summary>
         public void BleDeviceAddNew(BleDeviceList row)
         {
-            foreach (BleCore dev in bleDevHelperList)
+            if (bleDevHelperList.Any(b => b.DeviceMac == row.device_mac))
             {
-                if (dev.DeviceMac == row.device_mac)
-                {
-                    dev.PointListStr = row.point_list;
-                    return;
-                }
+                BleDeviceModify(row);
+                return;
             }
 
             AddBleDevice(row, true, false);

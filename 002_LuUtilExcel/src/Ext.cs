@@ -43,8 +43,6 @@ namespace Lu.Util
         public static double ToDouble(this object obj)
         {
             if (IsEmpty(obj)) return 0;
-            if (obj is double d) return d;
-            if (obj is float f) return f;
             if (obj is IConvertible && !(obj is string))
             {
                 try { return Convert.ToDouble(obj, CultureInfo.InvariantCulture); }

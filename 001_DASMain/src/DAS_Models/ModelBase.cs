@@ -50,8 +50,6 @@ namespace DAS_Models
                     object value = dr[p.Name];
                     Type type = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
                     if (type == typeof(int)) p.SetValue(model, value.ToInt());
-                    else if (type == typeof(decimal)) p.SetValue(model, value.ToDecimal());
-                    else if (type == typeof(double)) p.SetValue(model, value.ToDouble());
                     else if (type == typeof(DateTime)) p.SetValue(model, value.ToDate());
                     else if (type == typeof(string)) p.SetValue(model, value == DBNull.Value ? null : value.ToString());
                 }
