@@ -319,6 +319,7 @@ namespace DAS_Main
 
             bleSearch.DeviceFound += ble =>
             {
+                this.BeginInvoke(new MethodInvoker(() =>
                 {
                     Console.WriteLine("找到设备：" + ble.DeviceId + "\r\n");
                     SearchDeviceList.Add(ble);
@@ -333,7 +334,7 @@ namespace DAS_Main
                     dtSearchList.Rows.Add(row);
                     dgSearchList.DataSource = dtSearchList;
                     dgSearchListRefresh();
-                };
+                }));
             };
 
             bleSearch.Log += (logType, msg) =>

@@ -68,7 +68,7 @@ namespace DAS_Main
         // 刷新设备列表
         private void RefreshDeviceList()
         {
-            dtDeviceList = db.Select("project_device_list", "*", $"project_id={projectId}", "id asc");
+            dtDeviceList = db.Select("project_device_list", "*", "project_id=@project_id", "id asc", new Dictionary<string, object> { { "project_id", projectId } });
             dgDeviceList.DataSource = dtDeviceList;
         }
 
@@ -88,8 +88,8 @@ namespace DAS_Main
 
             var rePointList = Enumerable.Range(1, 64).ToList();
             // 获得已经存在的点位信息，并剔除掉
-            var dtPP = db.Select("project_device_list", "point_list", $"project_id={projectId} and id<>{editDeviceId}");
-            var dtBB = db.Select("ble_device_list", "point_list", $"project_id={projectId}");
+            var dtPP = db.Select("project_device_list", "point_list", "project_id=@project_id and id<>@id", "", new Dictionary<string, object> { { "project_id", projectId }, { "id", editDeviceId } });
+            var dtBB = db.Select("ble_device_list", "point_list", "project_id=@project_id", "", new Dictionary<string, object> { { "project_id", projectId } });
             foreach (DataRow row in dtPP.Rows.Cast<DataRow>().Concat(dtBB.Rows.Cast<DataRow>()))
             {
                 foreach (var v in row["point_list"].ToString().Split(','))
@@ -127,7 +127,7 @@ namespace DAS_Main
                 // A positive editDeviceId makes btnSave take the update path; btnSave resets it to
                 // 0.
                 editDeviceId = id;
-                editInit(db.GetSingle<ProjectDeviceList>("project_device_list", "*", $"id={id}"));
+                editInit(db.GetSingle<ProjectDeviceList>("project_device_list", "*", "id=@id", new Dictionary<string, object> { { "id", id } }));
             }
 
             if (dgDeviceList.Columns[e.ColumnIndex].Name == "delete")
@@ -142,7 +142,7 @@ namespace DAS_Main
                 {
                     try
                     {
-                        db.Delete("project_device_list", $"id={id}");
+                        db.Delete("project_device_list", "id=@id", new Dictionary<string, object> { { "id", id } });
                     }
                     catch (Exception ex)
                     {
@@ -196,7 +196,7 @@ namespace DAS_Main
                 {
                     try
                     {
-                        db.Update("project_device_list", dic, $"id={editDeviceId}");
+                        db.Update("project_device_list", dic, "id=@id", new Dictionary<string, object> { { "id", editDeviceId } });
                     }
                     catch (Exception ex)
                     {

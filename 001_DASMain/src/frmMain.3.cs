@@ -1078,8 +1078,8 @@ namespace DAS_Main
                 Console.WriteLine("ble 信息：获得值\r\n");
                 TermaValue outputData = bleDev.ParseValue(data);
 
-                bleWriteLastValue(bleDev, outputData);
                 bleUpdateDeviceUnit(bleDev, outputData);
+                bleWriteLastValue(bleDev, outputData);
 
                 bleUpdateDeviceListNowValue(bleDev, outputData);
             };

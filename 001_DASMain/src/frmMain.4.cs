@@ -140,6 +140,7 @@ namespace DAS_Main
             // Devices are closed before the config is written, so a failure while writing the
             // config still leaves the ports released.
             CloseDevice();
+            CloseBleDevice();
             configHelper.WriteConfig();
         }
 

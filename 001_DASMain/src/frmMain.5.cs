@@ -352,9 +352,13 @@ namespace DAS_Main {
         /// <param name="e"></param>
         private void mnuHelp_Click(object sender, EventArgs e) {
             var aimPath = Path.Combine(Application.StartupPath, "help", "doc.pdf");
-            // UseShellExecute lets Windows open the file with the program associated with .pdf.
-            // The document is expected in the help folder under the startup directory.
-            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(aimPath) { UseShellExecute = true });
+            // UseShellExecute lets Windows open the file with the program associated with .pdf;
+            // on Unix the desktop's xdg-open does that. The document is expected in the help folder
+            // under the startup directory.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + aimPath + "\"") { UseShellExecute = false });
+            else
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(aimPath) { UseShellExecute = true });
         }
         #endregion
 

@@ -178,7 +178,7 @@ namespace DAS_Main
 
             // 项目缺少的参数行按 config_type 补齐
             string[] titles = "位数,单位,测点名称,标准值,上限,下限,最大值,最小值,公差带,平均值,标准偏差,单项合格率,样本总数,合格数,合格率".Split(',');
-            List<int> types = ProjectConfig.ConvertToModelList(sqlHelper.Select("project_config", "config_type", $"project_id={projectId}")).Select(c => c.config_type).ToList();
+            List<int> types = ProjectConfig.ConvertToModelList(sqlHelper.Select("project_config", "config_type", "project_id=@project_id", "", new Dictionary<string, object> { { "project_id", projectId } })).Select(c => c.config_type).ToList();
             for (int i = 0; i < titles.Length; i++)
             {
                 if (types.Contains(i)) continue;

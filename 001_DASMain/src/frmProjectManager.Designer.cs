@@ -87,6 +87,7 @@ namespace DAS_Main
             this.dgProjectList.Name = "dgProjectList";
             this.dgProjectList.ReadOnly = true;
             this.dgProjectList.RowTemplate.Height = 27;
+            this.dgProjectList.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dgProjectList.ShowEditingIcon = false;
             this.dgProjectList.Size = new System.Drawing.Size(860, 394);
             this.dgProjectList.TabIndex = 3;

@@ -135,7 +135,7 @@ namespace DAS_Main
             // 测点的标准值、上限、下限（config_type 3、4、5）
             string columnName = "point" + reportChart.Tag.ToInt();
             string target = "", upper = "", lower = "";
-            DataTable dt = db.Select("project_config", "config_type," + columnName, $"project_id={mainForm.projectId} and config_type in (3,4,5)");
+            DataTable dt = db.Select("project_config", "config_type," + columnName, "project_id=@project_id and config_type in (3,4,5)", "", new Dictionary<string, object> { { "project_id", mainForm.projectId } });
             foreach (DataRow row in dt.Rows)
             {
                 if (row["config_type"].ToInt() == 3) target = row[columnName].ToString();

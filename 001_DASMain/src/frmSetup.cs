@@ -81,7 +81,7 @@ namespace DAS_Main
             dic.Add("update_time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             try
             {
-                db.Update("project", dic, $"id={mainForm.projectId}");
+                db.Update("project", dic, "id=@id", new Dictionary<string, object> { { "id", mainForm.projectId } });
             }
             catch (Exception ex)
             {

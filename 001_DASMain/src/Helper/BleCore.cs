@@ -642,6 +642,7 @@ namespace DAS_Main.Helper
             {
                 OnLog(MsgType.Error, "连接出错：" + e.Message);
                 ReleaseLink();
+                return false;
             }
             finally
             {
@@ -861,7 +862,15 @@ namespace DAS_Main.Helper
             {
                 return;
             }
-            ValueChanged?.Invoke(this, data);
+            try
+            {
+                ValueChanged?.Invoke(this, data);
+            }
+            catch (Exception e)
+            {
+                // 断开前已在途的读数可能遇到正在关闭的窗口，不能让收数据的线程出错
+                OnLog(MsgType.Error, "处理读数出错：" + e.Message);
+            }
         }
 
         /// <summary>

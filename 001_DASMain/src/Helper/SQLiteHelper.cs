@@ -44,10 +44,11 @@ namespace DAS_Main.Helper
         }
 
         /// <summary>
-        /// 字典的值作为参数加入命令
+        /// 字典的值作为参数加入命令，null 时不加
         /// </summary>
         private static void AddParameters(SqliteCommand cmd, Dictionary<string, object> dict)
         {
+            if (dict == null) return;
             foreach (var item in dict)
             {
                 cmd.Parameters.Add(new SqliteParameter("@" + item.Key, item.Value ?? DBNull.Value));
@@ -61,7 +62,8 @@ namespace DAS_Main.Helper
         /// <param name="fields">字段</param>
         /// <param name="where">条件</param>
         /// <param name="orderBy">排序</param>
-        public DataTable Select(string table, string fields, string where, string orderBy = "")
+        /// <param name="parameters">条件中 @名称 的参数值</param>
+        public DataTable Select(string table, string fields, string where, string orderBy = "", Dictionary<string, object> parameters = null)
         {
             string sql = $"SELECT {fields} FROM {table}";
             if (!string.IsNullOrWhiteSpace(where)) sql += " WHERE " + where;
@@ -70,6 +72,7 @@ namespace DAS_Main.Helper
             using (SqliteConnection conn = Open())
             using (SqliteDataAdapter adapter = new SqliteDataAdapter(sql, conn))
             {
+                AddParameters(adapter.SelectCommand, parameters);
                 DataTable dt = new DataTable(table);
                 adapter.Fill(dt);
                 return dt;
@@ -79,9 +82,9 @@ namespace DAS_Main.Helper
         /// <summary>
         /// 查询第一条记录，没有时返回null
         /// </summary>
-        public T GetSingle<T>(string table, string fields, string where) where T : ModelBase<T>, new()
+        public T GetSingle<T>(string table, string fields, string where, Dictionary<string, object> parameters = null) where T : ModelBase<T>, new()
         {
-            DataTable dt = Select(table, fields, where);
+            DataTable dt = Select(table, fields, where, "", parameters);
             return ModelBase<T>.ConvertToModelList(dt).FirstOrDefault();
         }
 
@@ -103,13 +106,14 @@ namespace DAS_Main.Helper
         /// <summary>
         /// 修改记录，返回受影响的行数
         /// </summary>
-        public int Update(string table, Dictionary<string, object> dict, string where)
+        public int Update(string table, Dictionary<string, object> dict, string where, Dictionary<string, object> parameters = null)
         {
             string sets = string.Join(",", dict.Keys.Select(k => k + "=@" + k));
             using (SqliteConnection conn = Open())
             using (SqliteCommand cmd = new SqliteCommand($"UPDATE {table} SET {sets} WHERE {where}", conn))
             {
                 AddParameters(cmd, dict);
+                AddParameters(cmd, parameters);
                 return cmd.ExecuteNonQuery();
             }
         }
@@ -117,9 +121,14 @@ namespace DAS_Main.Helper
         /// <summary>
         /// 删除记录，返回受影响的行数
         /// </summary>
-        public int Delete(string table, string where)
+        public int Delete(string table, string where, Dictionary<string, object> parameters = null)
         {
-            return ExecuteNonQuery($"DELETE FROM {table} WHERE {where}");
+            using (SqliteConnection conn = Open())
+            using (SqliteCommand cmd = new SqliteCommand($"DELETE FROM {table} WHERE {where}", conn))
+            {
+                AddParameters(cmd, parameters);
+                return cmd.ExecuteNonQuery();
+            }
         }
 
         /// <summary>
