@@ -144,6 +144,18 @@ namespace DAS.Tests
         }
 
         [Fact]
+        public void ADroppedGaugeReconnectsByItself()
+        {
+            StoredGaugeConnects();
+            Assert.True(Gauge.IsAutoReconnect);
+
+            GaugeSimulator.DropLink(Mac, 4000);
+            Assert.True(WaitFor(() => BleRows.Rows[0]["is_connected"].ToString() == "已断开"));
+
+            Assert.True(WaitFor(() => Gauge.IsConnected && BleRows.Rows[0]["is_connected"].ToString() == "已连接", 15000));
+        }
+
+        [Fact]
         public void ContinuousCollectionStopsByItselfAtTheSampleCount()
         {
             StoredGaugeConnects();

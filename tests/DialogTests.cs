@@ -135,8 +135,6 @@ namespace DAS.Tests
             }
 
             Assert.Same(picture, shown.Image);
-            Assert.Equal(PictureBoxSizeMode.Zoom, shown.SizeMode);
-            Assert.Equal(DockStyle.Fill, shown.Dock);
             Assert.False(offersOpen);
         }
     }

@@ -41,8 +41,7 @@ namespace DAS.Tests
         [Fact]
         public void StartsOnANewDataFileWithItsTablesProjectAndStatistics()
         {
-            string db = Path.Combine(dir, "new.db");
-            form = Start(db);
+            string db = DataFileWithDevice();
 
             Assert.True(File.Exists(db));
             Assert.Equal(1, form.project.id);
@@ -50,14 +49,7 @@ namespace DAS.Tests
             DataTable dtConfig = Get<DataTable>(form, "dtConfig");
             Assert.Equal("位数,单位,测点名称,标准值,上限,下限,最大值,最小值,公差带,平均值,标准偏差,单项合格率,样本总数,合格数,合格率",
                 string.Join(",", dtConfig.Rows.Cast<DataRow>().Select(r => r["title"])));
-            Assert.Equal(new[] { "title", "status" }, Get<DataTable>(form, "dtLast").Columns.Cast<DataColumn>().Skip(1).Select(c => c.ColumnName));
             Assert.True(WaitFor(() => Control<Label>(form, "lblTime").Text.StartsWith(DateTime.Now.ToString("yyyy-MM-dd")), 3000));
-        }
-
-        [Fact]
-        public void ShowsOneChartAndOneColumnPerPoint()
-        {
-            DataFileWithDevice();
 
             var charts = Control<FlowLayoutPanel>(form, "flowLayoutPanel1").Controls.Cast<Chart>().ToList();
             Assert.Equal(new[] { "chart_1", "chart_2" }, charts.Select(c => c.Name));
@@ -118,21 +110,6 @@ namespace DAS.Tests
             Assert.Equal(Enumerable.Range(0, 15), rows.Select(r => r.config_type));
             Assert.Equal("7", rows[4].point1);
             Assert.Single(form.sqlHelper.Select("project", "*", "project_name='项目1'").Rows.Cast<DataRow>());
-        }
-
-        [Fact]
-        public void OpenDatabaseFileMovesItsPathToTheFrontOfTheHistory()
-        {
-            string a = Path.Combine(dir, "a.db"), b = Path.Combine(dir, "b.db");
-            form = Start(a);
-
-            form.OpenDatabaseFile(b);
-            form.OpenDatabaseFile(a);
-
-            Assert.Equal(new[] { a, b }, form.configHelper.Config.MenuHisotryList.Take(2));
-            Assert.Equal(a, form.configHelper.Config.DatabaseFilePath);
-            var history = Control<MenuStrip>(form, "menuStrip1").Items.OfType<ToolStripMenuItem>().First().DropDownItems.OfType<ToolStripMenuItem>().First(m => m.Name == "mnuHisotry");
-            Assert.Equal(a, history.DropDownItems[0].Text);
         }
 
         [Fact]

@@ -1365,6 +1365,7 @@ namespace DAS_Main
             this.PerformLayout();
 
         }
+        #endregion
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Timer timer1;
@@ -1467,6 +1468,5 @@ namespace DAS_Main
         private System.Windows.Forms.DataVisualization.Charting.Chart chart2;
         private System.Windows.Forms.Timer timerBle;
         private System.Windows.Forms.Timer timerBleCollect;
-        #endregion
     }
 }

@@ -8,7 +8,7 @@ namespace DAS_Main
     /// <summary>
     /// 报警声音播放窗口（不显示），播放程序目录下的 wav\alert.wav
     /// </summary>
-    public partial class frmPlayer : Form
+    public class frmPlayer : Form
     {
         private SoundPlayer player = null;
 

@@ -6,7 +6,7 @@
 // The gauge file: the path in the environment variable DAS_BLE_DEVICES, else "ble-devices.txt"
 // beside this assembly (DAS.Stubs.dll). Read once, when a gauge is first looked for. No file: no
 // gauges. One gauge per line: the advertised name, then whitespace, then the MAC as six hex pairs
-// separated by ':' (or '-'); the MAC is the last word of the line, everything before it is the name
+// separated by ':'; the MAC is the last word of the line, everything before it is the name
 // (it may contain spaces). '#' starts a comment (whole line or the rest of a line); blank lines are
 // skipped; a line without a valid MAC is reported on stderr and skipped. Example:
 //     # name            MAC
@@ -39,9 +39,6 @@ namespace DAS.Stubs.Bluetooth
     /// <summary>Test hooks on the simulated gauges.</summary>
     public static class GaugeSimulator
     {
-        /// <summary>The gauge file that is (or would be) read.</summary>
-        public static string DevicesFilePath => GaugeRegistry.FilePath;
-
         /// <summary>
         /// Breaks the link to the gauge with this MAC as a radio failure would (every handle sees
         /// ConnectionStatus Disconnected); the gauge is unreachable for the given time, then
@@ -97,15 +94,10 @@ namespace DAS.Stubs.Bluetooth
             return All.FirstOrDefault(g => g.Address == address);
         }
 
-        internal static SimulatedGauge FindById(string id)
-        {
-            return All.FirstOrDefault(g => string.Equals(g.Id, id, StringComparison.OrdinalIgnoreCase));
-        }
-
-        /// <summary>"AA:BB:CC:DD:EE:FF" (or with '-') to 0xAABBCCDDEEFF; null when it is not a MAC.</summary>
+        /// <summary>"AA:BB:CC:DD:EE:FF" to 0xAABBCCDDEEFF; null when it is not a MAC.</summary>
         internal static ulong? ParseMac(string text)
         {
-            string hex = (text ?? "").Replace(":", "").Replace("-", "");
+            string hex = (text ?? "").Replace(":", "");
             if (hex.Length != 12 || !ulong.TryParse(hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out ulong value))
             {
                 return null;
@@ -143,11 +135,6 @@ namespace DAS.Stubs.Bluetooth
                 if (address == null || name.Length == 0)
                 {
                     Console.Error.WriteLine("{0}:{1}: not \"NAME AA:BB:CC:DD:EE:FF\", skipped", path, i + 1);
-                    continue;
-                }
-                if (list.Any(g => g.Address == address.Value))
-                {
-                    Console.Error.WriteLine("{0}:{1}: MAC listed twice, skipped", path, i + 1);
                     continue;
                 }
                 list.Add(new SimulatedGauge(name, address.Value));

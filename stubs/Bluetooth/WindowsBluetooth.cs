@@ -64,16 +64,6 @@ namespace Windows.Devices.Bluetooth
             }, 20);
         }
 
-        /// <summary>The device with this device id, or null when the system does not know it.</summary>
-        public static IAsyncOperation<BluetoothLEDevice> FromIdAsync(string deviceId)
-        {
-            return AsyncOperation.Run(() =>
-            {
-                SimulatedGauge g = GaugeRegistry.FindById(deviceId);
-                return g == null ? null : new BluetoothLEDevice(g);
-            }, 20);
-        }
-
         /// <summary>Connects (as Windows does on first GATT access) and looks up the service.</summary>
         public IAsyncOperation<GattDeviceServicesResult> GetGattServicesForUuidAsync(Guid serviceUuid)
         {
@@ -223,14 +213,12 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
         Success = 0,
         Unreachable = 1,
         ProtocolError = 2,
-        AccessDenied = 3,
     }
 
     public enum GattClientCharacteristicConfigurationDescriptorValue
     {
         None = 0,
         Notify = 1,
-        Indicate = 2,
     }
 
     public sealed class GattDeviceServicesResult
@@ -372,7 +360,6 @@ namespace Windows.Devices.Enumeration
     {
         Paired = 0,
         NotReadyToPair = 1,
-        NotPaired = 2,
         AlreadyPaired = 3,
     }
 

@@ -50,7 +50,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         public void EndInit() { }
 
-        /// <summary>Writes the chart, at its current size, to <paramref name="imageStream"/>.</summary>
+        /// <summary>Writes the chart, at its current size, to <paramref name="imageStream"/> as PNG.</summary>
         public void SaveImage(Stream imageStream, ChartImageFormat format)
         {
             if (imageStream == null) throw new ArgumentNullException(nameof(imageStream));
@@ -62,7 +62,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 {
                     Render(g, new Rectangle(0, 0, w, h));
                 }
-                bitmap.Save(imageStream, ToImageFormat(format));
+                bitmap.Save(imageStream, ImageFormat.Png);
             }
         }
 
@@ -77,18 +77,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
             if (!IsHandleCreated || IsDisposed) return;
             if (InvokeRequired) BeginInvoke(new Action(Invalidate));
             else Invalidate();
-        }
-
-        private static ImageFormat ToImageFormat(ChartImageFormat format)
-        {
-            switch (format)
-            {
-                case ChartImageFormat.Jpeg: return ImageFormat.Jpeg;
-                case ChartImageFormat.Bmp: return ImageFormat.Bmp;
-                case ChartImageFormat.Tiff: return ImageFormat.Tiff;
-                case ChartImageFormat.Gif: return ImageFormat.Gif;
-                default: return ImageFormat.Png;
-            }
         }
 
         /// <summary>Draws the whole chart into <paramref name="bounds"/>.</summary>
@@ -383,10 +371,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             switch (style)
             {
-                case ChartDashStyle.Dash: return DashStyle.Dash;
                 case ChartDashStyle.DashDot: return DashStyle.DashDot;
                 case ChartDashStyle.DashDotDot: return DashStyle.DashDotDot;
-                case ChartDashStyle.Dot: return DashStyle.Dot;
                 default: return DashStyle.Solid;
             }
         }

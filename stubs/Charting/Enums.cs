@@ -16,27 +16,19 @@ namespace System.Windows.Forms.DataVisualization.Charting
     public enum IntervalAutoMode
     {
         FixedCount = 0,
-        VariableCount = 1,
     }
 
     /// <summary>Line dash style.</summary>
     public enum ChartDashStyle
     {
-        NotSet = 0,
-        Dash = 1,
         DashDot = 2,
         DashDotDot = 3,
-        Dot = 4,
         Solid = 5,
     }
 
     /// <summary>Image format for <see cref="Chart.SaveImage(System.IO.Stream, ChartImageFormat)"/>.</summary>
     public enum ChartImageFormat
     {
-        Jpeg = 0,
         Png = 1,
-        Bmp = 2,
-        Tiff = 3,
-        Gif = 4,
     }
 }

@@ -31,10 +31,6 @@ namespace DAS_Main.Helper
             /// </summary>
             Scanning,
             /// <summary>
-            /// 连接中（含断线重连）
-            /// </summary>
-            Connecting,
-            /// <summary>
             /// 已连接
             /// </summary>
             Connected,
@@ -90,7 +86,6 @@ namespace DAS_Main.Helper
         /// 扫描到的目标设备正在连接
         /// </summary>
         private bool scanConnecting;
-        private bool connecting;
         private int reConnectCount;
         private volatile bool disposed;
 
@@ -189,10 +184,6 @@ namespace DAS_Main.Helper
                 }
                 lock (sync)
                 {
-                    if (connecting || reConnectCts != null)
-                    {
-                        return StatusType.Connecting;
-                    }
                     return watcher != null ? StatusType.Scanning : StatusType.Stop;
                 }
             }
@@ -373,7 +364,7 @@ namespace DAS_Main.Helper
                     bool ok;
                     try
                     {
-                        ok = await ConnectAddress(address, "");
+                        ok = await ConnectAddress(address);
                     }
                     finally
                     {
@@ -416,14 +407,7 @@ namespace DAS_Main.Helper
             {
                 return DeviceBluetoothAddress;
             }
-            try
-            {
-                return string.IsNullOrEmpty(DeviceMac) ? 0 : DeviceMac.MacStringToBluetoothAddress();
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
+            return string.IsNullOrEmpty(DeviceMac) ? 0 : DeviceMac.MacStringToBluetoothAddress();
         }
 
         #endregion
@@ -473,11 +457,11 @@ namespace DAS_Main.Helper
         #region 连接
 
         /// <summary>
-        /// 连接设备：有地址按地址，否则按MAC，再否则按设备Id
+        /// 按地址连接设备
         /// </summary>
         /// <param name="mac">设备MAC，可为空</param>
-        /// <param name="id">系统的设备Id，可为空</param>
-        /// <param name="address">整型的蓝牙地址，可为0</param>
+        /// <param name="id">系统的设备Id（调用者都给了地址，不用它）</param>
+        /// <param name="address">整型的蓝牙地址</param>
         public async Task<bool> Connect(string mac, string id, ulong address)
         {
             IsManualDisconnect = false;
@@ -487,36 +471,7 @@ namespace DAS_Main.Helper
             {
                 DeviceMac = mac;
             }
-            if (address == 0 && !string.IsNullOrEmpty(mac))
-            {
-                address = mac.MacStringToBluetoothAddress();
-            }
-
-            if (address != 0)
-            {
-                return await ConnectAddress(address, id);
-            }
-
-            if (string.IsNullOrEmpty(id))
-            {
-                OnLog(MsgType.Error, "连接失败，没有设备地址");
-                return false;
-            }
-            try
-            {
-                BluetoothLEDevice device = await BluetoothLEDevice.FromIdAsync(id);
-                if (device == null)
-                {
-                    OnLog(MsgType.Error, "连接失败，找不到设备 " + id);
-                    return false;
-                }
-                return await ConnectDevice(device);
-            }
-            catch (Exception e)
-            {
-                OnLog(MsgType.Error, "连接出错：" + e.Message);
-                return false;
-            }
+            return await ConnectAddress(address);
         }
 
         /// <summary>
@@ -534,15 +489,11 @@ namespace DAS_Main.Helper
             return ok;
         }
 
-        private async Task<bool> ConnectAddress(ulong address, string id)
+        private async Task<bool> ConnectAddress(ulong address)
         {
             try
             {
                 BluetoothLEDevice device = await BluetoothLEDevice.FromBluetoothAddressAsync(address);
-                if (device == null && !string.IsNullOrEmpty(id))
-                {
-                    device = await BluetoothLEDevice.FromIdAsync(id);
-                }
                 if (device == null)
                 {
                     OnLog(MsgType.Error, "连接失败，找不到设备 " + address.BluetoothAddressToMacString());
@@ -579,7 +530,6 @@ namespace DAS_Main.Helper
                     {
                         return true; // 已连接此设备
                     }
-                    connecting = true;
                 }
                 ReleaseLink();
                 OnLog(MsgType.Info, "正在连接 " + device.Name + " " + device.BluetoothAddress.BluetoothAddressToMacString());
@@ -659,10 +609,6 @@ namespace DAS_Main.Helper
                         device.Dispose();
                     }
                 }
-                lock (sync)
-                {
-                    connecting = false;
-                }
                 connectLock.Release();
             }
 
@@ -728,7 +674,7 @@ namespace DAS_Main.Helper
                     reConnectCount++;
                     await Task.Delay(ReConnectDelay, cts.Token);
                     OnLog(MsgType.Info, "第 " + reConnectCount + " 次重连 " + DeviceMac);
-                    if (await ConnectAddress(address, DeviceId))
+                    if (await ConnectAddress(address))
                     {
                         return;
                     }
@@ -828,11 +774,6 @@ namespace DAS_Main.Helper
                 OnLog(MsgType.Error, "未连接，无法写入 " + DeviceMac);
                 return false;
             }
-            if (data == null || data.Length == 0)
-            {
-                return false;
-            }
-
             try
             {
                 GattCommunicationStatus status = await characteristic.WriteValueAsync(CryptographicBuffer.CreateFromByteArray(data));

@@ -12,7 +12,7 @@ namespace DAS_Main.Helper
         /// </summary>
         public static ulong MacStringToBluetoothAddress(this string mac)
         {
-            return Convert.ToUInt64(mac.Replace(":", "").Replace("-", ""), 16);
+            return Convert.ToUInt64(mac.Replace(":", ""), 16);
         }
 
         /// <summary>
