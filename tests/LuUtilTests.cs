@@ -84,6 +84,23 @@ namespace DAS.Tests
         }
 
         [Fact]
+        public void FormulaCellsGiveTheirCachedNumberTextBooleanOrEmptyForAnError()
+        {
+            string file = Path.Combine(dir, "f.xlsx");
+            var wb = new XSSFWorkbook();
+            NPOI.SS.UserModel.IRow row = wb.CreateSheet("Sheet1").CreateRow(0);
+            string[] formulas = { "1+1", "\"a\"&\"b\"", "1=1", "1/0" };
+            for (int i = 0; i < formulas.Length; i++) row.CreateCell(i).SetCellFormula(formulas[i]);
+            XSSFFormulaEvaluator.EvaluateAllFormulaCells(wb);
+            using (var fs = File.Create(file)) wb.Write(fs);
+
+            using (var excel = new ExcelHelper(file))
+            {
+                Assert.Equal(new[] { "2", "ab", "True", "" }, excel.GetRowData(0));
+            }
+        }
+
+        [Fact]
         public void ErrorPaths()
         {
             Assert.Throws<FileNotFoundException>(() => new ExcelHelper(Path.Combine(dir, "missing.xlsx")));

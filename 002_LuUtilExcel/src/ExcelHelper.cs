@@ -286,8 +286,12 @@ namespace Lu.Util.Excel
                         cell.DateCellValue.ToString() : cell.NumericCellValue.ToString();
                 case CellType.Boolean: return cell.BooleanCellValue.ToString();
                 case CellType.Formula:
-                    // The cached numeric result is tried first. When the formula's result is text,
-                    // reading it as a number throws and the cached string is returned.
+                    // A cached boolean result is returned as such and a cached error as empty, as
+                    // for plain cells. Otherwise the cached numeric result is tried first. When the
+                    // formula's result is text, reading it as a number throws and the cached string
+                    // is returned.
+                    if (cell.CachedFormulaResultType == CellType.Boolean) return cell.BooleanCellValue.ToString();
+                    if (cell.CachedFormulaResultType == CellType.Error) return string.Empty;
                     try { return cell.NumericCellValue.ToString(); }
                     catch { return cell.StringCellValue; }
                 default: return string.Empty;
