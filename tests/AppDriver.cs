@@ -110,12 +110,13 @@ namespace DAS.Tests
         /// <summary>Closes the dialog with this result (a message box button).</summary>
         public static Action<Form> Answer(DialogResult result) => f => f.DialogResult = result;
 
-        /// <summary>Types the path into a file dialog and accepts it.</summary>
+        /// <summary>Types the path into a file dialog and accepts it, after this tick, so that an
+        /// overwrite prompt it shows can be answered by the next handler.</summary>
         public static Action<Form> ChooseFile(string path) => f =>
         {
             ComboBox name = Descendants(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
             name.Text = path;
-            f.AcceptButton.PerformClick();
+            f.BeginInvoke(new Action(() => f.AcceptButton.PerformClick()));
         };
 
         private static IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));

@@ -176,6 +176,10 @@ namespace DAS.Tests
         [Fact]
         public void CollectOnePointOrAllGivesOneReadingWithItsUnitAndDigits()
         {
+            // without points the combo box has no selection, so there is nothing to collect
+            Call(form, "btnCollection1_Click", Control<Button>(form, "btnCollection1"), EventArgs.Empty);
+            Assert.Equal("", Get<string>(form, "savePoint"));
+
             StoredGaugeConnects();
             Control<ComboBox>(form, "cboPoint2").SelectedItem = 3;
 

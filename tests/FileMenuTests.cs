@@ -54,9 +54,11 @@ namespace DAS.Tests
         {
             TwoReadings();
             string file = Path.Combine(dir, "new.db");
-            using (new DialogDriver(DialogDriver.ChooseFile(file)))
+            File.WriteAllText(file, "an older file the user agrees to overwrite");
+            using (var dialogs = new DialogDriver(DialogDriver.ChooseFile(file), DialogDriver.Answer(DialogResult.OK), DialogDriver.Answer(DialogResult.OK)))
             {
                 Menu("mnuFileNew");
+                Assert.Equal(2, dialogs.Shown.Count);
             }
 
             Assert.Equal(file, form.sqlHelper.DataFilePath);
@@ -113,10 +115,11 @@ namespace DAS.Tests
         public void SaveAsCopiesTheDataFileAndNamesIt()
         {
             string copy = Path.Combine(dir, "copy.db");
-            using (var dialogs = new DialogDriver(DialogDriver.ChooseFile(copy), DialogDriver.Answer(DialogResult.OK)))
+            File.WriteAllText(copy, "an older file the user agrees to overwrite");
+            using (var dialogs = new DialogDriver(DialogDriver.ChooseFile(copy), DialogDriver.Answer(DialogResult.OK), DialogDriver.Answer(DialogResult.OK)))
             {
                 Menu("mnuFileSaveAs");
-                Assert.Contains(copy, dialogs.Shown[1]);
+                Assert.Contains("文件已成功保存到：" + copy, dialogs.Shown[2]);
             }
             Assert.Equal(15, new SQLiteHelper(copy).Select("project_config", "*", "project_id=1").Rows.Count);
         }

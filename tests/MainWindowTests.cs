@@ -113,6 +113,51 @@ namespace DAS.Tests
         }
 
         [Fact]
+        public void StartsWithoutAConfigFileOrItsHistoryAndWritesThemOnClosing()
+        {
+            string config = Path.Combine(BaseDir, "config.xml"), db = Path.Combine(BaseDir, "db", "abc.db");
+            File.Delete(config);
+            try
+            {
+                form = new frmMain();
+                form.Show();
+                form.Close();
+                Assert.Contains($"<menu>{db}</menu>", File.ReadAllText(config));
+
+                File.WriteAllText(config, $"<Config><DefaultLanguage>English</DefaultLanguage><DatabaseFilePath>{Path.Combine(dir, "a.db")}</DatabaseFilePath></Config>");
+                form = new frmMain();
+                form.Show();
+                Assert.Equal("Open Devices", Control<Button>(form, "btnOpen").Text);
+                form.Close();
+                Assert.Contains($"<menu>{Path.Combine(dir, "a.db")}</menu>", File.ReadAllText(config));
+            }
+            finally
+            {
+                File.Delete(db);
+            }
+        }
+
+        [Fact]
+        public void LanguageFileControlWithoutTextIsSkippedAndOfATwiceNamedOneTheLastCounts()
+        {
+            string file = Path.Combine(BaseDir, "Language", "Partial.xml");
+            File.WriteAllText(file, "<Language><Form><FormName Name=\"System.Windows.Forms.Form\" Text=\"T\" /><Controls><Control Name=\"a\" /><Control Name=\"b\" Text=\"1\" /><Control Name=\"b\" Text=\"2\" /></Controls>"
+                + "<TextList><TextItem Name=\"m\" /><TextItem Name=\"n\" Text=\"x\" /><TextItem Name=\"n\" Text=\"y\" /></TextList></Form></Language>");
+            var a = new Button { Name = "a", Text = "A" };
+            var b = new Button { Name = "b" };
+            var owner = new Form();
+            owner.Controls.AddRange(new Control[] { a, b });
+
+            MultiLanguageUtil.SetTextContentForAllControls(owner, "Partial");
+            Dictionary<string, string> texts = MultiLanguageUtil.ReadXMLTextList(owner, "Partial");
+            File.Delete(file);
+
+            Assert.Equal(new[] { "T", "A", "2" }, new[] { owner.Text, a.Text, b.Text });
+            Assert.Equal("y", MultiLanguageUtil.GetDicText(texts, "n"));
+            Assert.Equal("-", MultiLanguageUtil.GetDicText(texts, "m", "-"));
+        }
+
+        [Fact]
         public void AppConfigHelperLoadsInsertsAndWritesTheHistoryInOrder()
         {
             string file = Path.Combine(dir, "config.xml");

@@ -114,6 +114,29 @@ namespace DAS.Tests
         }
 
         [Fact]
+        public void OneShotReadingsOfTwoDevicesOnThePortKeepTheirOwnCells()
+        {
+            Receive((2, 10f, 242));
+            Receive((1, 9.9f, 242), (2, 10.1f, 242));
+
+            Assert.Equal(new[] { "|10", "9.9|10.1" }, Last.Rows.Cast<DataRow>().Select(r => $"{r["point1"]}|{r["point2"]}"));
+        }
+
+        [Fact]
+        public void ADeviceWithoutPointsOnThePortAddsNoColumnAndStopsNoReading()
+        {
+            form.sqlHelper.Insert("project_device_list", new Dictionary<string, object> {
+                { "project_id", 1 }, { "device_name", "D3" }, { "com_port", Port }, { "channel", 3 }, { "point_list", "" }, { "status", 1 } });
+            form.InitSystem(1);
+            Set(form, "savePoint", "all");
+
+            Receive((1, 10f, 2), (2, 10.1f, 2), (3, 10.2f, 2));
+
+            Assert.Equal(new[] { "id", "title", "point1", "point2", "status" }, Last.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(new object[] { "001", "10", "10.1" }, Last.Rows[0].ItemArray.Skip(1).Take(3));
+        }
+
+        [Fact]
         public void OpeningAPortThatDoesNotExistShowsTheMessageAndLeavesCollectionOff()
         {
             Get<List<DeviceHelper>>(form, "devList").Clear();
@@ -252,6 +275,16 @@ namespace DAS.Tests
             Assert.Equal(1, data.Point8_Err);
             Assert.Null(dev.ExplainDataToModel(null));
             Assert.Equal(1, dev.ExplainDataToModel(new byte[] { 1, 3, 6, 0x3F, 0x80, 0, 0, 1 }).Point1_Err);
+        }
+
+        [Fact]
+        public void ExplainDataDescribesAChannelAndSkipsARecordOfSixFF()
+        {
+            string text = dev.ExplainData(CommonHelper.StringToByteArray("01030C3F81EB8501F2FFFFFFFFFFFF0000"));
+
+            Assert.Contains("通道：1", text);
+            Assert.Contains("记录", text);
+            Assert.DoesNotContain("通道：255", text);
         }
 
         [Fact]

@@ -510,7 +510,7 @@ namespace DAS_Main
                     Thread.Sleep(500);
                     byte[] buffer = new byte[1];
                     buffer[0] = 0xF1;
-                    bleDevice.Write(buffer);
+                    newble.Write(buffer);
                     // bleDeviceStatusChanged marshals itself to the UI thread, so it can be called
                     // from this event thread.
                     bleDeviceStatusChanged(ble);

@@ -281,10 +281,10 @@ namespace DAS_Main
                     {
                         DataRow dr = dtLast.Rows[j];
                         decimal drValue = Ext.ToDecimal(dr[pointName]);
-                        // Zero counts as "no value yet". The first non-zero reading seeds the
-                        // maximum, so a set of only negative values still yields its largest. A
-                        // point whose readings are all zero or blank leaves row 6 unchanged.
-                        if (drValue > maxValue || (maxValue == 0 && drValue != 0))
+                        // Blank cells are skipped. The first reading seeds the maximum, so a set
+                        // of only negative values still yields its largest. A point whose
+                        // readings are all blank leaves row 6 unchanged.
+                        if (Ext.IsNotEmpty(dr[pointName]) && (drValue > maxValue || Ext.IsEmpty(maxRowIndex)))
                         {
                             maxValue = drValue;
                             maxRowIndex = dr[pointName].ToString();
@@ -307,9 +307,9 @@ namespace DAS_Main
                     {
                         DataRow dr = dtLast.Rows[j];
                         decimal drValue = Ext.ToDecimal(dr[pointName]);
-                        // Mirrors the maximum: zero is treated as unset, so a true zero minimum is
-                        // lost if any non-zero reading follows it.
-                        if (drValue < minValue || (minValue == 0 && drValue != 0))
+                        // Mirrors the maximum: blank cells are skipped and the first reading seeds
+                        // the minimum.
+                        if (Ext.IsNotEmpty(dr[pointName]) && (drValue < minValue || Ext.IsEmpty(minRowIndex)))
                         {
                             minValue = drValue;
                             minRowIndex = dr[pointName].ToString();
@@ -921,6 +921,7 @@ namespace DAS_Main
             catch (Exception ex)
             {
                 CustomMessageBox.Show(ex.Message, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"), MessageBoxButtons.OK, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
+                return;
             }
 
 
@@ -1077,11 +1078,12 @@ namespace DAS_Main
                     #endregion
 
                     // One channel can feed several points, given as a comma-separated list. Each
-                    // one is checked against its own limits.
+                    // one is checked against its own limits; a device with no points checks none.
                     string pointList = dr["point_list"].ToString();
                     string[] pArray = pointList.Split(',');
                     foreach (string p in pArray)
                     {
+                        if (Ext.IsEmpty(p)) continue;
                         checkDataMonitor("point" + p, Ext.ToDecimal(dr["now_value"]));
                     }
                 }

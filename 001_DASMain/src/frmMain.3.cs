@@ -35,6 +35,11 @@ namespace DAS_Main
                 }
 
                 string strPointList = dr["point_list"].ToString();
+                // A device with no configured points has no point columns to update.
+                if (Ext.IsEmpty(strPointList))
+                {
+                    continue;
+                }
                 int nChannel = Ext.ToInt(dr["channel"]);
 
                 //获取属性名
@@ -93,8 +98,9 @@ namespace DAS_Main
 
             //查找可以补充的行的位置，从第一行往下查找，如果发现有空的，就可以补进去
             int findRow = -1;
-            // findRow and findCol are set only by the one-shot search below. Later, findRow >= 0
-            // redirects the overwrite to that row instead of the last one.
+            // findRow and findCol are set only by the one-shot search below, afresh for each
+            // device. Later, findRow >= 0 redirects the overwrite to that row instead of the last
+            // one.
             string findCol = "";
 
             //创建一个新的DataRow
@@ -151,6 +157,7 @@ namespace DAS_Main
                 //如果是触发模式，就先找第一个点是否有空的，如果没有空的就找第二个，等等
                 if (unitDigitStatus.Status == 1 && !timer1.Enabled) //必须是一次性采集模式才进行轮找
                 {
+                    findRow = -1;
                     //从最后一行往前，找第一个空的位置
                     for (int i = dtLast.Rows.Count - 1; i >= 0; i--)
                     {

@@ -593,8 +593,8 @@ namespace DAS_Main
                     {
                         System.Windows.Forms.ComboBox cboPointx = (System.Windows.Forms.ComboBox)items[0];
                         int selectedIndex = cboPointx.SelectedIndex;
-                        // A combo box with no selection has SelectedIndex −1, and indexing Items
-                        // with it throws.
+                        // A combo box with no selection (SelectedIndex −1) has no point to collect.
+                        if (selectedIndex < 0) return;
                         int pointValue = Ext.ToInt(cboPointx.Items[selectedIndex]);
                         // Both the wired and the BLE save targets are set, so replies from either
                         // source are stored under this point.
@@ -1143,9 +1143,9 @@ namespace DAS_Main
                     if (saveFileDialog.ShowDialog() == DialogResult.OK)
                     {
                         string destinationPath = saveFileDialog.FileName; // 获取用户选择的保存路径
-                        // The template file is copied to the chosen path, and then the new file is
-                        // opened.
-                        File.Copy(sourcePath, destinationPath); // 拷贝文件到目标位置
+                        // The template file is copied to the chosen path, replacing a file the user
+                        // agreed to overwrite, and then the new file is opened.
+                        File.Copy(sourcePath, destinationPath, true); // 拷贝文件到目标位置
                         OpenDatabaseFile(destinationPath);
                     }
                 }

@@ -91,9 +91,10 @@ namespace DAS_Main {
 
                     if (saveFileDialog.ShowDialog() == DialogResult.OK) {
                         string fileName = saveFileDialog.FileName;
-                        // The database file is copied as it is on disk. Any failure, from the
-                        // dialog or the copy, is reported by the catch below.
-                        File.Copy(databaseFilePath, fileName);
+                        // The database file is copied as it is on disk, replacing a file the user
+                        // agreed to overwrite. Any failure, from the dialog or the copy, is reported
+                        // by the catch below.
+                        File.Copy(databaseFilePath, fileName, true);
                         CustomMessageBox.Show(String.Format("文件已成功保存到：{0}", fileName),
                         MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"),
                         MessageBoxButtons.OK,

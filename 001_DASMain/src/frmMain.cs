@@ -372,7 +372,8 @@ namespace DAS_Main
             {
                 // Point numbers come from comma-separated point_list text. Each number must be
                 // unique across wired and Bluetooth devices, because one DataTable column is added
-                // per entry and a repeated name throws.
+                // per entry and a repeated name throws. Devices with no point list add no points.
+                if (dr["point_list"].ToString().IsEmpty()) continue;
                 string[] items = dr["point_list"].ToString().Split(',');
                 for (int i = 0; i < items.Length; i++)
                 {
@@ -770,6 +771,7 @@ namespace DAS_Main
                 }
 
                 e.Graphics.FillRectangle(backgroundBrush, mergedBounds);
+                backgroundBrush.Dispose();
                 // The text always comes from the first point column, so the value for these rows
                 // has to be stored there.
                 string val = dgConfig.Rows[rowIndex].Cells[colIndex].Value?.ToString() ?? "";
@@ -778,9 +780,12 @@ namespace DAS_Main
                 sf.Alignment = StringAlignment.Center;
                 sf.LineAlignment = StringAlignment.Center;
 
+                var foreBrush = new SolidBrush(e.CellStyle.ForeColor);
                 e.Graphics.DrawString(val, e.CellStyle.Font,
-                    new SolidBrush(e.CellStyle.ForeColor),
+                    foreBrush,
                     mergedBounds, sf);
+                foreBrush.Dispose();
+                sf.Dispose();
 
                 using (Pen p = new Pen(dgConfig.GridColor))
                 {
@@ -805,7 +810,10 @@ namespace DAS_Main
             int countChart = numRow * numCol;
             #endregion
 
+            // The old charts are released once they are off the panel.
+            List<Control> oldCharts = flowLayoutPanel1.Controls.Cast<Control>().ToList();
             flowLayoutPanel1.Controls.Clear();
+            oldCharts.ForEach(c => c.Dispose());
 
             #region 计算每个图表的尺寸
             int numWith = flowLayoutPanel1.Height;

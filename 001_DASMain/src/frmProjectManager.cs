@@ -270,8 +270,8 @@ namespace DAS_Main
                 }
                 catch (Exception ex2)
                 {
-
-
+                    CustomMessageBox.Show(ex2.Message, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"), MessageBoxButtons.OK, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
+                    return;
                 }
             }
         }
@@ -322,7 +322,8 @@ namespace DAS_Main
                 else   //存在该记录
                 {
                     // The project, its settings and its collected data are deleted in separate try
-                    // blocks. A failure in one step is reported and the later steps still run.
+                    // blocks. A failure to delete the project is reported and keeps its settings and
+                    // data; a failure in a later step is reported and the steps after it still run.
                     try
                     {
                         db.Delete("project", string.Format("id={0}", id));
@@ -330,6 +331,7 @@ namespace DAS_Main
                     catch (Exception ex)
                     {
                         CustomMessageBox.Show(string.Format(MultiLanguageUtil.GetDicText(languageDictList, "btnDelete_Click_Msg5", "删除时出错，信息：{0}"), ex.Message), MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"), MessageBoxButtons.OK, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
+                        return;
                     }
                     try
                     {

@@ -244,12 +244,13 @@ namespace DAS_Main.Common
             CollectionData data = new CollectionData();
             StringBuilder msg = new StringBuilder();
             // This uses the same 6-byte record layout as ExplainDataToModel, but without the
-            // length guard or the property check. Any out-of-range channel byte or short frame
-            // throws here.
+            // length guard. A channel byte with no PointN property, as in a record of six 0xFF
+            // bytes, is skipped; a short frame throws here.
             for (int i = 3; i < byteArray.Length - 2; i += 6)
             {
                 int channel = byteArray[i + 4];
                 int index = Convert.ToInt32(channel.ToString());
+                if (data.GetType().GetProperty("Point" + index.ToString()) == null) continue;
                 msg.Append(" 通道：" + channel.ToString() + ", ");
 
                 if (byteArray[i] == 0xFF && byteArray[i + 1] == 0xFF && byteArray[i + 2] == 0xFF

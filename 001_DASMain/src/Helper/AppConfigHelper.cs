@@ -21,6 +21,7 @@ namespace DAS_Main.Helper
         {
             DefaultLanguage = "中文",
             DatabaseFilePath = "db/abc.db",
+            MenuHisotryList = new List<string>(),
         };
         /// <summary>   
         /// XML文档
@@ -39,8 +40,8 @@ namespace DAS_Main.Helper
             xmlDoc = XmlHelper.GetXmlDoc(XmlFilePath);
             if (xmlDoc == null)
             {
-                // A missing file or a missing /Config root keeps the defaults. MenuHisotryList
-                // then stays null, which makes the history methods throw.
+                // A missing file or a missing /Config root keeps the defaults, with an empty
+                // MenuHisotryList.
                 return;
             }
 
@@ -56,6 +57,10 @@ namespace DAS_Main.Helper
             Config.DatabaseFilePath = XmlHelper.GetFirstChildNodeText(root, "DatabaseFilePath");
 
             XmlNode menuHisotryListEle = xmlDoc.SelectSingleNode("/Config/MenuHisotryList");
+            if (menuHisotryListEle == null)
+            {
+                return;
+            }
             XmlNodeList menus = XmlHelper.GetChildNodesByName(menuHisotryListEle, "menu");
             Config.MenuHisotryList = new List<string>();
             // Entries keep document order, with the most recent first, as InsertMenuHistoryList
@@ -71,8 +76,14 @@ namespace DAS_Main.Helper
         /// </summary>
         public bool WriteConfig()
         {
-            // Needs LoadConfig to have loaded a document first. Elements missing from the file are
-            // skipped rather than created.
+            // Without a loaded document (no file yet) a new one is made. Of the elements missing
+            // from a loaded file, the language and the database path are skipped rather than
+            // created; the history list is created.
+            if (xmlDoc == null)
+            {
+                xmlDoc = new XmlDocument();
+                xmlDoc.LoadXml("<Config><DefaultLanguage/><DatabaseFilePath/><MenuHisotryList/></Config>");
+            }
             XmlNode ele = xmlDoc.SelectSingleNode("/Config/DefaultLanguage");
             if (ele != null)
             {
@@ -86,8 +97,11 @@ namespace DAS_Main.Helper
             }
 
             XmlNode menuHisotryListEle = xmlDoc.SelectSingleNode("/Config/MenuHisotryList");
-            // The list node must already exist. RemoveAll also drops its attributes before the
-            // current history is written back.
+            if (menuHisotryListEle == null)
+            {
+                menuHisotryListEle = xmlDoc.DocumentElement.AppendChild(xmlDoc.CreateElement("MenuHisotryList"));
+            }
+            // RemoveAll also drops its attributes before the current history is written back.
             menuHisotryListEle.RemoveAll();
             foreach (string menu in Config.MenuHisotryList)
             {

@@ -344,6 +344,7 @@ namespace DAS_Main.Helper
                 XmlReader xmlReader = new XmlTextReader(string.Format("{0}Language\\{1}.xml", AppDomain.CurrentDomain.BaseDirectory, language)) { XmlResolver = null };
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.Load(xmlReader);
+                xmlReader.Close();
 
                 XmlNode rootNode = xmlDoc.DocumentElement;
                 // The key is form.GetType().ToString(), the namespace-qualified type name. It
@@ -355,17 +356,17 @@ namespace DAS_Main.Helper
                 }
 
                 // The form's own title is stored under the type name, and control texts under the
-                // control names. A Control with a Name but no Text, or any duplicate Name, raises
-                // an exception, and the catch then returns null.
+                // control names. A Control with a Name but no Text is skipped, and of a duplicate
+                // Name the last one counts.
                 resultDict.Add(FormControlName, formNameNode.SelectSingleNode(@"@Text").InnerText);
                 XmlNodeList controlsNodeList = formNameNode.ParentNode.SelectNodes(@"Controls/Control");
                 foreach (XmlNode item in controlsNodeList)
                 {
                     XmlNode nameNode = item.SelectSingleNode(@"@Name");
                     XmlNode textNode = item.SelectSingleNode(@"@Text");
-                    if (nameNode != null)
+                    if (nameNode != null && textNode != null)
                     {
-                        resultDict.Add(nameNode.InnerText, textNode.InnerText);
+                        resultDict[nameNode.InnerText] = textNode.InnerText;
                     }
                 }
                 xmlReader.Close();
@@ -485,6 +486,7 @@ namespace DAS_Main.Helper
                 XmlReader xmlReader = new XmlTextReader(string.Format("{0}Language\\{1}.xml", AppDomain.CurrentDomain.BaseDirectory, language)) { XmlResolver = null };
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.Load(xmlReader);
+                xmlReader.Close();
 
 
 
@@ -503,9 +505,9 @@ namespace DAS_Main.Helper
                 {
                     XmlNode nameNode = item.SelectSingleNode(@"@Name");
                     XmlNode textNode = item.SelectSingleNode(@"@Text");
-                    if (nameNode != null)
+                    if (nameNode != null && textNode != null)
                     {
-                        resultDict.Add(nameNode.InnerText, textNode.InnerText);
+                        resultDict[nameNode.InnerText] = textNode.InnerText;
                     }
                 }
                 xmlReader.Close();
