@@ -369,8 +369,6 @@ namespace DAS_Main.Helper
                         resultDict[nameNode.InnerText] = textNode.InnerText;
                     }
                 }
-                xmlReader.Close();
-                xmlReader.Dispose();
                 return resultDict;
             }
             catch
@@ -510,8 +508,6 @@ namespace DAS_Main.Helper
                         resultDict[nameNode.InnerText] = textNode.InnerText;
                     }
                 }
-                xmlReader.Close();
-                xmlReader.Dispose();
                 return resultDict;
             }
             catch
