@@ -159,6 +159,7 @@ namespace DAS_Main
             Chart chart = (Chart)sender;
             frm.SetChart(chart, flowTotalNum);
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void FixColumnLeft(DataGridView dgv, int columnIndex)

@@ -324,8 +324,9 @@ namespace DAS_Main
                 foreach (string pointId in pointList)
                 {
                     string pointName = "point" + pointId.ToString();
-                    // Each configured point of this port is pushed to its chart from newRow. A
-                    // point not filled this time is passed as Ext.ToDecimal of an empty cell.
+                    // Each point of this port filled by this reading is pushed to its chart from
+                    // newRow. A point not filled this time is left off its chart.
+                    if (!timelyPoints.Contains(pointName)) continue;
                     ChartPointAddValue(Ext.ToInt(pointId), Ext.ToDecimal(newRow[pointName]));
                 }
             }
@@ -1064,7 +1065,7 @@ namespace DAS_Main
                         data1[0] = 0xF3; //11110011
                     }
 
-                    foreach (var dev in bleDevHelperList)
+                    foreach (var dev in bleDevHelperList.ToList())
                     {
                         if (dev.DeviceMac != sdevice_mac)
                         {
@@ -1101,7 +1102,7 @@ namespace DAS_Main
                 this.frmBleManagerX.BlePairSuccess(ble);
 
                 //连接设备
-                foreach (var dev in bleDevHelperList)
+                foreach (var dev in bleDevHelperList.ToList())
                 {
                     if (dev.DeviceId != ble.DeviceId)
                     {

@@ -676,6 +676,7 @@ namespace DAS_Main
             catch(Exception ex)
             {
                 System.Console.WriteLine("dgSetup_CellValueChanged => " + ex.Message);
+                CustomMessageBox.Show(String.Format(MultiLanguageUtil.GetDicText(languageDictList, "btnSave_Click_Msg2", "保存时出错：{0}"), ex.Message), MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"), MessageBoxButtons.OK, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
             }
         }
 
@@ -1100,13 +1101,13 @@ namespace DAS_Main
             // This adds 1000 rows, with titles continuing after the current count. Each point
             // column gets a value from 1 to 99, because the upper bound of Random.Next is
             // exclusive.
+            Random random = new Random();
             for (int i = 0; i < 1000; i++)
             {
                 System.Data.DataRow dr_new = dtLast1.NewRow();
                 dr_new["title"] = (index2 += 1);
                 dr_new["status"] = "OK";
 
-                Random random = new Random();
                 int v1 = 1;
                 int v2 = 100;
                 int limitType = 0;

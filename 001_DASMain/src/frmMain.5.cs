@@ -239,12 +239,14 @@ namespace DAS_Main {
                     MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"),
                     MessageBoxButtons.OK,
                     MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
+                return;
             }
 
             //加上接收数据图像
+            ExcelHelper excelHelper = null;
             try {
                 //读取数据表最大行数
-                ExcelHelper excelHelper = new ExcelHelper(saveFileDialog.FileName);
+                excelHelper = new ExcelHelper(saveFileDialog.FileName);
                 excelHelper.SetCurrentSheet(0);
                 // The charts are placed after the last row already written by DataTableToExcel.
                 int rowCount = excelHelper.GetRowCount();
@@ -277,6 +279,8 @@ namespace DAS_Main {
                     // rows rowCount+2 to rowCount+10. For example, with rowCount 20 the second
                     // chart (pos 1) is anchored from row 22, column 5 to row 30, column 9.
                     excelHelper.InsertImage(msImage.ToArray(), rowCount + 2, pos * 5, rowCount + 10, pos * 5 + 4, 640, 480);
+                    img.Dispose();
+                    msImage.Dispose();
                     pos++;
                 }
 
@@ -288,6 +292,7 @@ namespace DAS_Main {
                     MessageBoxButtons.OK,
                     MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
             } catch (Exception ex) {
+                excelHelper?.Dispose();
                 CustomMessageBox.Show(
                    String.Format(MultiLanguageUtil.GetDicText(languageDictList, "btnExport_Click_Msg4", "保存文件错误，信息：{0}"), ex.Message),//保存文件错误，信息
                    MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"),

@@ -449,7 +449,7 @@ namespace DAS_Main
                 var RowIndex = e.RowIndex;
                 var ColumnIndex = e.ColumnIndex;
 
-                var index = dgProjectList.SelectedCells[0].RowIndex;
+                var index = RowIndex;
                 int id = Lu.Util.Ext.ToInt(dgProjectList.Rows[index].Cells["id"].Value);
                 // projectId is set on the main form before InitSystem loads the chosen project.
                 mainForm.projectId = id;
