@@ -245,7 +245,8 @@ namespace DAS_Main.Common
             StringBuilder msg = new StringBuilder();
             // This uses the same 6-byte record layout as ExplainDataToModel, but without the
             // length guard. A channel byte with no PointN property, as in a record of six 0xFF
-            // bytes, is skipped; a short frame throws here.
+            // bytes, is skipped, so the 异常 branch below is not reached for such a record, as in
+            // ExplainDataToModel; a short frame throws here.
             for (int i = 3; i < byteArray.Length - 2; i += 6)
             {
                 int channel = byteArray[i + 4];
