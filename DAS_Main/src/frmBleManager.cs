@@ -66,10 +66,7 @@ namespace DAS_Main
             //主线程操作
             if (this.InvokeRequired)
             {
-                //实例化委托类型
-                BlePairSuccessDelegate d = new BlePairSuccessDelegate(BlePairSuccess);
-                //生成一个异步委托
-                this.Invoke(d, new object[] { bluetoothLEDevice });
+                this.Invoke(new BlePairSuccessDelegate(BlePairSuccess), new object[] { bluetoothLEDevice });
             }
             else
             {
@@ -133,8 +130,7 @@ namespace DAS_Main
         {
             if (dgSearchList.InvokeRequired)
             {
-                dgSearchListRefreshDelegate d = new dgSearchListRefreshDelegate(dgSearchListRefresh);
-                dgSearchList.Invoke(d);
+                dgSearchList.Invoke(new dgSearchListRefreshDelegate(dgSearchListRefresh));
             }
             else
                 dgSearchList.Refresh();
@@ -147,10 +143,7 @@ namespace DAS_Main
             //主线程操作
             if (this.InvokeRequired)
             {
-                //实例化委托类型
-                frmMainDeviceAddNewDelegate d = new frmMainDeviceAddNewDelegate(frmMainDeviceAddNew);
-                //生成一个异步委托
-                this.Invoke(d, new object[] { ble });
+                this.Invoke(new frmMainDeviceAddNewDelegate(frmMainDeviceAddNew), new object[] { ble });
             }
             else
             {
@@ -165,10 +158,7 @@ namespace DAS_Main
             //主线程操作
             if (this.InvokeRequired)
             {
-                //实例化委托类型
-                bleDeviceStatusChangedDelegate d = new bleDeviceStatusChangedDelegate(bleDeviceStatusChanged);
-                //生成一个异步委托
-                this.Invoke(d, new object[] { ble });
+                this.Invoke(new bleDeviceStatusChangedDelegate(bleDeviceStatusChanged), new object[] { ble });
             }
             else
             {

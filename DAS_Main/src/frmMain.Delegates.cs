@@ -52,7 +52,7 @@ namespace DAS_Main
         private delegate void ChartPointAddValueDelegate(int point, decimal val);
 
         /* 資料收集：收集資料 */
-        private delegate void ChangeDeviceDataTableFunction(string nowPortName, Models.CollectionData data);
+        private delegate void UpdateDeviceDataTableDelegate(string nowPortName, Models.CollectionData data);
 
         /* 右側功能列：套件 */
         private delegate void dgListAutoRefreshDelegate();

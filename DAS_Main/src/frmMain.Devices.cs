@@ -347,9 +347,7 @@ namespace DAS_Main
             // and blocks the caller until the grid and table updates have finished.
             if (this.InvokeRequired) // 是否跨线程调用
             {
-                bleWriteLastValueDelegate method =
-                    new bleWriteLastValueDelegate(bleWriteLastValue); // 声明委托对象，指向当前方法
-                this.Invoke(method, bleDev, data); // 调用上面的绑定的method
+                this.Invoke(new bleWriteLastValueDelegate(bleWriteLastValue), bleDev, data);
             }
             else
             {
@@ -553,9 +551,7 @@ namespace DAS_Main
         {
             if (this.InvokeRequired) // 是否跨线程调用
             {
-                bleUpdateDeviceListNowValueDelegate method =
-                    new bleUpdateDeviceListNowValueDelegate(bleUpdateDeviceListNowValue); // 声明委托对象，指向当前方法
-                this.Invoke(method, bleDev, data); // 调用上面的绑定的method
+                this.Invoke(new bleUpdateDeviceListNowValueDelegate(bleUpdateDeviceListNowValue), bleDev, data);
             }
             else
             {
@@ -598,9 +594,7 @@ namespace DAS_Main
             if (this.InvokeRequired) // 是否跨线程调用
             {
                 // Marshals onto the UI thread, because dtConfig is bound to a grid.
-                bleUpdateDeviceUnitDelegate method =
-                    new bleUpdateDeviceUnitDelegate(bleUpdateDeviceUnit); // 声明委托对象，指向当前方法
-                this.Invoke(method, bleDev, data); // 调用上面的绑定的method
+                this.Invoke(new bleUpdateDeviceUnitDelegate(bleUpdateDeviceUnit), bleDev, data);
             }
             else
             {
@@ -659,9 +653,7 @@ namespace DAS_Main
         {
             if (dgLast.InvokeRequired) // 是否跨线程调用
             {
-                dgListAutoMoveDownDelegate method =
-                    new dgListAutoMoveDownDelegate(dgListAutoMoveDown); // 声明委托对象，指向当前方法
-                this.Invoke(method, enabled); // 调用上面的绑定的method
+                this.Invoke(new dgListAutoMoveDownDelegate(dgListAutoMoveDown), enabled);
             }
             else
             {
@@ -697,8 +689,7 @@ namespace DAS_Main
             // same UI thread.
             if (dgLast.InvokeRequired) // 是否跨线程调用
             {
-                rtbTextInsertDelegate method = new rtbTextInsertDelegate(rtbTextInsert); // 声明委托对象，指向当前方法
-                this.Invoke(method, msg); // 调用上面的绑定的method
+                this.Invoke(new rtbTextInsertDelegate(rtbTextInsert), msg);
             }
             else
             {

@@ -33,8 +33,7 @@ namespace DAS_Main
         {
             if (this.InvokeRequired)
             {
-                ChartPointAddValueDelegate mahDel = new ChartPointAddValueDelegate(ChartPointAddValue);
-                this.Invoke(mahDel, new object[] { point, val });
+                this.Invoke(new ChartPointAddValueDelegate(ChartPointAddValue), new object[] { point, val });
             }
             else
             {
@@ -258,8 +257,7 @@ namespace DAS_Main
         {
             if (this.InvokeRequired)
             {
-                CalcStatisticsDelegate mahDel = new CalcStatisticsDelegate(CalcStatistics);
-                this.Invoke(mahDel, new object[] { });
+                this.Invoke(new CalcStatisticsDelegate(CalcStatistics));
             }
             else
             {
@@ -596,8 +594,7 @@ namespace DAS_Main
         {
             if (this.InvokeRequired)
             {
-                checkDataAlertDelegate mahDel = new checkDataAlertDelegate(checkDataAlert);
-                this.Invoke(mahDel, new object[] { pointName, pointVal });
+                this.Invoke(new checkDataAlertDelegate(checkDataAlert), new object[] { pointName, pointVal });
             }
             else
             {
@@ -662,8 +659,7 @@ namespace DAS_Main
         {
             if (this.InvokeRequired)
             {
-                checkDataMonitorDelegate mahDel = new checkDataMonitorDelegate(checkDataMonitor);
-                this.Invoke(mahDel, new object[] { pointName, pointVal });
+                this.Invoke(new checkDataMonitorDelegate(checkDataMonitor), new object[] { pointName, pointVal });
             }
             else
             {
@@ -721,8 +717,7 @@ namespace DAS_Main
         {
             if (this.InvokeRequired)
             {
-                PlayAlertWavOnceDelegate mahDel = new PlayAlertWavOnceDelegate(PlayAlertWavOnce);
-                this.Invoke(mahDel, new object[] { wavPath });
+                this.Invoke(new PlayAlertWavOnceDelegate(PlayAlertWavOnce), new object[] { wavPath });
             }
             else
             {
@@ -740,8 +735,7 @@ namespace DAS_Main
         {
             if (this.InvokeRequired)
             {
-                ClosePlayerWindowDelegate mahDel = new ClosePlayerWindowDelegate(ClosePlayerWindow);
-                this.Invoke(mahDel, new object[] { });
+                this.Invoke(new ClosePlayerWindowDelegate(ClosePlayerWindow));
             }
             else
             {
@@ -762,8 +756,7 @@ namespace DAS_Main
         {
             if (this.InvokeRequired)
             {
-                saveConfigDataDelegate mahDel = new saveConfigDataDelegate(saveConfigData);
-                this.Invoke(mahDel, new object[] { });
+                this.Invoke(new saveConfigDataDelegate(saveConfigData));
             }
             else
             {
@@ -999,8 +992,7 @@ namespace DAS_Main
             {
                 if (this.InvokeRequired)
                 {
-                    ChangeDeviceDataTableFunction mahDel = new ChangeDeviceDataTableFunction(UpdateDeviceDataTable);
-                    this.Invoke(mahDel, new object[] { nowPortName, data });
+                    this.Invoke(new UpdateDeviceDataTableDelegate(UpdateDeviceDataTable), new object[] { nowPortName, data });
                 }
                 else
                 {
