@@ -1085,12 +1085,12 @@ namespace DAS_Main
             //设备配对成功事件，系统会弹窗处理输入pin码流程。可以在此方法中刷新设备状态到ui界面，可以尝试设备连接。
             device.PairSuccessed += ble =>
             {
-                if (frmBleManagerX == null)
+                if (frmBleManagerCache == null)
                 {
                     return;
                 }
 
-                this.frmBleManagerX.BlePairSuccess(ble);
+                this.frmBleManagerCache.BlePairSuccess(ble);
 
                 //连接设备
                 foreach (var dev in bleDevHelperList.ToList())

@@ -63,7 +63,7 @@ namespace DAS_Main
             Dictionary<string, string> fromDefaultDict = MultiLanguageUtil.ReadXMLText(this, currentNewLanguageType);
             // The dictionary indexer throws KeyNotFoundException if the language file has no
             // "DAS_Main.frmMain" entry, which aborts the rest of the load.
-            FromDefaultText = fromDefaultDict["DAS_Main.frmMain"];
+            FormDefaultText = fromDefaultDict["DAS_Main.frmMain"];
 
             //加载数据
             databaseFilePath = configHelper.Config.DatabaseFilePath.IsNotEmpty() ? configHelper.Config.DatabaseFilePath : Path.Combine(Application.StartupPath, "db", "abc.db");
@@ -171,14 +171,14 @@ namespace DAS_Main
             frm.BleDeviceModifyHandler = new BleDeviceModifyDelegate(BleDeviceModify);
             frm.BleDevicePairHandler = new BleDevicePairDelegate(BleDevicePair);
 
-            // frmBleManagerX refers to the dialog only while it is shown. It is set to null after
+            // frmBleManagerCache refers to the dialog only while it is shown. It is set to null after
             // Dispose so that no caller reaches a disposed form.
-            frmBleManagerX = frm;
+            frmBleManagerCache = frm;
 
             frm.ShowDialog();
             frm.Dispose();
 
-            frmBleManagerX = null;
+            frmBleManagerCache = null;
         }
 
 

@@ -22,7 +22,7 @@ namespace DAS_Main
 {
     public partial class frmMain : Form
     {
-        #region Delegate
+        #region 数据处理
 
         /// <summary>
         /// 向图表追加数据点
@@ -49,7 +49,6 @@ namespace DAS_Main
                     double maxVal = Math.Round(Ext.ToDouble(dtConfig.Rows[5][pointName]), decPlace);
                     double minVal = Math.Round(Ext.ToDouble(dtConfig.Rows[4][pointName]), decPlace);
                     double targetVal = Math.Round(Ext.ToDouble(dtConfig.Rows[3][pointName]), decPlace);
-                    string unitVal = dtConfig.Rows[2][pointName].ToString();
 
                     // If either limit row of this point is blank, the charts are rebuilt and this
                     // reading is not plotted.
@@ -116,8 +115,7 @@ namespace DAS_Main
                         if (chart.Series[0].Points.Count < totalCount)
                         {
                             DataPoint lastPoint = chart.Series[0].Points[chart.Series[0].Points.Count - 1];
-                            double xVal = lastPoint.XValue;
-                            chart.Series[0].Points.AddXY(xVal + 1, val);
+                            chart.Series[0].Points.AddXY(lastPoint.XValue + 1, val);
                         }
                         else
                         {
@@ -126,7 +124,6 @@ namespace DAS_Main
                             // count stay fixed.
                             for (int i = 0; i < chart.Series[0].Points.Count; i++)
                             {
-                                DataPoint p = chart.Series[0].Points[i];
                                 if ((i + 1) < chart.Series[0].Points.Count)
                                 {
                                     chart.Series[0].Points[i].YValues = chart.Series[0].Points[i + 1].YValues;
@@ -144,7 +141,7 @@ namespace DAS_Main
             }
         }
 
-        private void DynamicChart_DoubleClick(object sender, EventArgs e)
+        private void DynamicChart_Click(object sender, EventArgs e)
         {
             int flowRows = Ext.ToInt(numBox1.Value);
             int flowCols = Ext.ToInt(numBox2.Value);
@@ -243,11 +240,11 @@ namespace DAS_Main
                 return;
             }
 
-            int sNo1 = Ext.ToInt(sNo[0]);
+            int serialNo = Ext.ToInt(sNo[0]);
 
             // The count and the serial number both resume from the last saved product; a number of
             // zero or one that fails to parse becomes 1.
-            collection_total = collection_serial_number = sNo1 > 0 ? sNo1 : 1;
+            collection_total = collection_serial_number = serialNo > 0 ? serialNo : 1;
         }
 
         /// <summary>
@@ -261,7 +258,7 @@ namespace DAS_Main
             }
             else
             {
-                #region MyRegion
+                #region 最大值 最小值 公差带 平均值 标准偏差
 
                 if (dtLast.Rows.Count == 0)
                 {
@@ -274,7 +271,7 @@ namespace DAS_Main
                 {
                     string pointName = dgConfig.Columns[i].Name;
                     decimal maxValue = 0;
-                    string maxRowIndex = "";
+                    string maxValueText = "";
 
                     for (int j = 0; j < dtLast.Rows.Count; j++)
                     {
@@ -283,14 +280,14 @@ namespace DAS_Main
                         // Blank cells are skipped. The first reading seeds the maximum, so a set
                         // of only negative values still yields its largest. A point whose
                         // readings are all blank leaves row 6 unchanged.
-                        if (Ext.IsNotEmpty(dr[pointName]) && (drValue > maxValue || Ext.IsEmpty(maxRowIndex)))
+                        if (Ext.IsNotEmpty(dr[pointName]) && (drValue > maxValue || Ext.IsEmpty(maxValueText)))
                         {
                             maxValue = drValue;
-                            maxRowIndex = dr[pointName].ToString();
+                            maxValueText = dr[pointName].ToString();
                         }
                     }
 
-                    if (Ext.IsNotEmpty(maxRowIndex))
+                    if (Ext.IsNotEmpty(maxValueText))
                     {
                         dtConfig.Rows[6][pointName] = maxValue.ToString();
                     }
@@ -300,7 +297,7 @@ namespace DAS_Main
                 {
                     string pointName = dgConfig.Columns[i].Name;
                     decimal minValue = 0;
-                    string minRowIndex = "";
+                    string minValueText = "";
 
                     for (int j = 0; j < dtLast.Rows.Count; j++)
                     {
@@ -308,14 +305,14 @@ namespace DAS_Main
                         decimal drValue = Ext.ToDecimal(dr[pointName]);
                         // Mirrors the maximum: blank cells are skipped and the first reading seeds
                         // the minimum.
-                        if (Ext.IsNotEmpty(dr[pointName]) && (drValue < minValue || Ext.IsEmpty(minRowIndex)))
+                        if (Ext.IsNotEmpty(dr[pointName]) && (drValue < minValue || Ext.IsEmpty(minValueText)))
                         {
                             minValue = drValue;
-                            minRowIndex = dr[pointName].ToString();
+                            minValueText = dr[pointName].ToString();
                         }
                     }
 
-                    if (Ext.IsNotEmpty(minRowIndex))
+                    if (Ext.IsNotEmpty(minValueText))
                     {
                         dtConfig.Rows[7][pointName] = minValue.ToString();
                     }
@@ -340,7 +337,6 @@ namespace DAS_Main
                 {
                     string pointName = dgConfig.Columns[i].Name;
                     int avgCount = 0;
-                    decimal avgValue = 0;
                     List<double> avgList = new List<double>();
 
                     for (int j = 0; j < dtLast.Rows.Count; j++)
@@ -351,7 +347,6 @@ namespace DAS_Main
                         {
                             continue;
                         }
-                        avgValue += Ext.ToDecimal(dtLast.Rows[j][pointName]);
                         avgCount += 1;
 
                         avgList.Add(Ext.ToDouble(dtLast.Rows[j][pointName]));
@@ -396,7 +391,6 @@ namespace DAS_Main
                     string pointName = dgConfig.Columns[i].Name;
                     int totalCount = 0;
                     int passCount = 0;
-                    int failCount = 0;
 
                     for (int j = 0; j < dtLast.Rows.Count; j++)
                     {
@@ -416,7 +410,6 @@ namespace DAS_Main
                         // limits fail.
                         if (pointValue > maxValue || (pointValue < minValue))
                         {
-                            failCount += 1;
                             if (Ext.IsNotEmpty(dtLast.Rows[j][pointName]))
                             {
                                 dgLast.Rows[j].Cells[pointName].Style.BackColor = Color.Red;
@@ -463,12 +456,9 @@ namespace DAS_Main
                 dtConfig.Rows[12][3] = dtLast.Rows.Count;
 
                 int countOk = 0;
-                int countNg = 0;
                 for (int i = 0; i < dtLast.Rows.Count; i++)
                 {
                     bool rowResult = true;
-                    int rowResultPassCount = 0;
-                    int rowResultFailCount = 0;
 
                     for (int j = 3; j < dtConfig.Columns.Count; j++)
                     {
@@ -485,12 +475,7 @@ namespace DAS_Main
 
                         if (pointValue > maxValue || pointValue < minValue)
                         {
-                            rowResultFailCount += 1;
                             rowResult = false;
-                        }
-                        else
-                        {
-                            rowResultPassCount += 1;
                         }
                     }
 
@@ -524,15 +509,14 @@ namespace DAS_Main
 
                     #endregion
 
-                    bool markNgFlag = true;
+                    bool markResultFlag = true;
                     // Checks columns 2 up to the second-to-last, which is the result column. Any
                     // blank there leaves the result cell empty.
                     for (int j = 2; j < dtLast.Columns.Count - 1; j++)
                     {
-                        DataRow drRow = dtLast.Rows[i];
                         if (Ext.IsEmpty(dtLast.Rows[i][j]))
                         {
-                            markNgFlag = false;
+                            markResultFlag = false;
                         }
                     }
 
@@ -541,7 +525,7 @@ namespace DAS_Main
                     if (rowResult)
                     {
                         countOk += 1;
-                        if (markNgFlag)
+                        if (markResultFlag)
                         {
                             dtLast.Rows[i][dtLast.Columns.Count - 1] = collectionFlag ? "OK" : "";
                             if (dgLast.Rows[i].Cells[dtLast.Columns.Count - 1].Style.BackColor != Color.Green)
@@ -557,8 +541,7 @@ namespace DAS_Main
                     }
                     else
                     {
-                        countNg += 1;
-                        if (markNgFlag)
+                        if (markResultFlag)
                         {
                             dtLast.Rows[i][dtLast.Columns.Count - 1] = collectionFlag ? "NG" : "";
                             if (dgLast.Rows[i].Cells[dtLast.Columns.Count - 1].Style.BackColor != Color.Red)
@@ -619,7 +602,6 @@ namespace DAS_Main
 
                 decimal maxVal = Ext.ToDecimal(dtConfig.Rows[4][configColIndex]);
                 decimal minVal = Ext.ToDecimal(dtConfig.Rows[5][configColIndex]);
-                decimal targetVal = Ext.ToDecimal(dtConfig.Rows[3][configColIndex]);
 
                 // Above max or below min raises the alarm. A value inside the limits clears the
                 // message and stops the sound.
@@ -684,7 +666,6 @@ namespace DAS_Main
 
                 decimal maxVal = Ext.ToDecimal(dtConfig.Rows[4][configColIndex]);
                 decimal minVal = Ext.ToDecimal(dtConfig.Rows[5][configColIndex]);
-                decimal targetVal = Ext.ToDecimal(dtConfig.Rows[3][configColIndex]);
 
                 if (pointVal > maxVal)
                 {
@@ -867,7 +848,6 @@ namespace DAS_Main
                 ArrayList strSQLList = new ArrayList();
                 for (int i = 0; i < dtLast.Rows.Count; i++)
                 {
-                    int id = Ext.ToInt(dtLast.Rows[i]["id"]);
                     // Rows with an id greater than zero are already stored. Only new rows are
                     // inserted.
                     if (Ext.ToInt(dtLast.Rows[i]["id"]) > 0)
@@ -939,8 +919,6 @@ namespace DAS_Main
             //设备串口名称
             SerialPort serialPort = (SerialPort)sender;
 
-            //获取串口缓冲区字节
-            int bufferLength = serialPort.BytesToRead;
             // Reads exactly the bytes buffered now. A frame may arrive over several events and is
             // gathered in receiveDataList.
             int n = serialPort.BytesToRead;
@@ -951,33 +929,31 @@ namespace DAS_Main
                 return;
             }
 
-            string sStr = CommonHelper.byteToHexStr(buf, true);
-
-            foreach (DeviceHelper ent in devList)
+            foreach (DeviceHelper dev in devList)
             {
-                if (ent.PortName != serialPort.PortName)
+                if (dev.PortName != serialPort.PortName)
                 {
                     continue;
                 }
 
                 // Stops the device timer while bytes are appended, then restarts it at 70 ms. The
                 // frame is handled only after 70 ms without new data.
-                ent.StartTimer(-1, -1);
+                dev.StartTimer(-1, -1);
                 if (n > 0)
                 {
-                    ent.receiveDataList.AddRange(buf);
+                    dev.receiveDataList.AddRange(buf);
                 }
-                ent.StartTimer(70, 70);
+                dev.StartTimer(70, 70);
 
-                if (Ext.IsNotEmpty(ent.deviceNo))
+                if (Ext.IsNotEmpty(dev.deviceNo))
                 {
                     continue;
                 }
 
                 // The first byte of the first chunk received on a port sets the device number,
                 // shown as two digits; for example, 5 becomes "05". It stays fixed once set.
-                ent.deviceNo = buf[0].ToString().PadLeft(2, '0');
-                ent.deviceId = Ext.ToInt(ent.deviceNo);
+                dev.deviceNo = buf[0].ToString().PadLeft(2, '0');
+                dev.deviceId = Ext.ToInt(dev.deviceNo);
             }
         }
 
@@ -1055,7 +1031,6 @@ namespace DAS_Main
                 }
                 else
                 {
-                    decimal drValue = Ext.ToDecimal(pi.GetValue(data));
                     dr["now_value"] = pi.GetValue(data).ToString();
 
                     #region 告知 发送指令 可以发送下一条指令
@@ -1072,8 +1047,7 @@ namespace DAS_Main
 
                     // One channel can feed several points, given as a comma-separated list. Each
                     // one is checked against its own limits; a device with no points checks none.
-                    string pointList = dr["point_list"].ToString();
-                    string[] pArray = pointList.Split(',');
+                    string[] pArray = dr["point_list"].ToString().Split(',');
                     foreach (string p in pArray)
                     {
                         if (Ext.IsEmpty(p)) continue;

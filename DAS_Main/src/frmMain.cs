@@ -38,7 +38,7 @@ namespace DAS_Main
         /// <summary>
         /// 窗口默认标题
         /// </summary>
-        private string FromDefaultText = "";
+        private string FormDefaultText = "";
         /// <summary>
         /// 当前数据文件路径
         /// </summary>
@@ -93,7 +93,7 @@ namespace DAS_Main
         /// <summary>
         /// 打开中的蓝牙设备管理窗口
         /// </summary>
-        private frmBleManager frmBleManagerX = null;
+        private frmBleManager frmBleManagerCache = null;
 
         private bool userIsScrolling = false;
         private System.Windows.Forms.Timer autoScrollResumeTimer;
@@ -252,8 +252,8 @@ namespace DAS_Main
             List<string> dataGridValues = MultiLanguageUtil.GetDicText(this.languageDictList, "DataListColumns", tDataGrid).Split(',').ToList();
 
             List<string> configKeys = new List<string>() { "title", "status" };
-            string tconConfig = "参数\\测点,OK/NG";             
-            List<string> configValues = MultiLanguageUtil.GetDicText(this.languageDictList, "ConfigListColumns", tconConfig).Split(',').ToList();
+            string tConfig = "参数\\测点,OK/NG";             
+            List<string> configValues = MultiLanguageUtil.GetDicText(this.languageDictList, "ConfigListColumns", tConfig).Split(',').ToList();
 
             #region 获取工程信息
             if (projectId > 0)
@@ -424,18 +424,17 @@ namespace DAS_Main
                 var ctl = this.Controls.Find($"cboPoint{i}", true);
                 if (ctl.Length == 0) continue;
                 ComboBox tb = ctl[0] as ComboBox;
-                string s = tb.Name;
                 if (tb.Items.Count > 0)
                 {
                     // Each combo defaults to the point whose number equals its own index
                     // (cboPoint3 picks point 3). If that point does not exist, it falls back to
                     // the first point.
                     tb.SelectedIndex = 0;
-                    int _ind = 0;
+                    int itemIndex = 0;
                     foreach (int item in tb.Items)
                     {
-                        if (item == i) { tb.SelectedIndex = _ind; break; }
-                        _ind++;
+                        if (item == i) { tb.SelectedIndex = itemIndex; break; }
+                        itemIndex++;
                     }
                 }
             }
@@ -477,7 +476,6 @@ namespace DAS_Main
                     // A listed point with no matching property on ProjectData is left blank in the
                     // grid.
                     if (property.IsEmpty()) continue;
-                    var propertyValue = property.GetValue(d);
                     dr[pointName] = property.GetValue(d).IsNotEmpty() ? (property.GetValue(d).ToString()) : "";
                 }
                 dtLast.Rows.Add(dr);
@@ -546,22 +544,22 @@ namespace DAS_Main
 
             foreach (DataRow dr in dtConfigTmp.Rows)
             {
-                DataRow _dr = dtConfig.NewRow();
-                _dr["id"] = dr["id"];
-                _dr["config_type"] = dr["config_type"];
+                DataRow newRow = dtConfig.NewRow();
+                newRow["id"] = dr["id"];
+                newRow["config_type"] = dr["config_type"];
                 // Config rows are loaded ordered by config_type, and config_type is used as an
                 // index into the row captions (0 digits, 1 unit, 2 point name, 3 standard value, 4
                 // upper limit, 5 lower limit, and so on). A translated caption list must keep all
                 // fifteen entries in the same order, or rows get the wrong caption or the index
                 // runs past the end.
-                _dr["title"] = configData[(dr["config_type"].ToInt())];
+                newRow["title"] = configData[(dr["config_type"].ToInt())];
 
                 foreach (int point in pointList)
                 {
                     string pointName = "point" + point.ToString();
-                    _dr[pointName] = dr[pointName];
+                    newRow[pointName] = dr[pointName];
                 }
-                dtConfig.Rows.Add(_dr);
+                dtConfig.Rows.Add(newRow);
             }
             dgConfig.CellPainting += dgConfig_CellPainting;
             dgConfig.DataSource = null; // 表的列已重建，重新绑定才会重新生成表格列
@@ -627,8 +625,8 @@ namespace DAS_Main
 
             #region 构造蓝牙设备
             string[] bleDeviceKeys = { "device_name", "now_value", "point_list", "is_connected" };
-            string bleConfig = "设备编号,最新数据,测点,状态,同步";
-            string[] bleDeviceListTitles = MultiLanguageUtil.GetDicText(this.languageDictList, "BleDeviceListColumns", bleConfig).Split(',');
+            string tBleDeviceList = "设备编号,最新数据,测点,状态,同步";
+            string[] bleDeviceListTitles = MultiLanguageUtil.GetDicText(this.languageDictList, "BleDeviceListColumns", tBleDeviceList).Split(',');
 
             dgBleDeviceList.Columns.Clear();
             dtBleDeviceList.Columns.Clear();
@@ -723,8 +721,7 @@ namespace DAS_Main
 
             #endregion
 
-            #region
-            // 重置序列号
+            #region 重置序列号
             resetSerialNumber();
             lblAlert.Text = "";//清空通知
             #endregion
@@ -816,7 +813,7 @@ namespace DAS_Main
             oldCharts.ForEach(c => c.Dispose());
 
             #region 计算每个图表的尺寸
-            int numWith = flowLayoutPanel1.Height;
+            int chartHeight = flowLayoutPanel1.Height;
             #endregion
 
             #region 图表初始化
@@ -831,7 +828,6 @@ namespace DAS_Main
                 var decimals = dtConfig.Rows[0][columnName].ToInt(); // 小数点位数
                 var limitMax = Math.Round(dtConfig.Rows[4][columnName].ToDouble(), decimals);    // 设定的上限
                 var limitMin = Math.Round(dtConfig.Rows[5][columnName].ToDouble(), decimals);    // 设定的下限
-                var dataFixedValue = Math.Round(dtConfig.Rows[3][columnName].ToDouble(), decimals); // 设定的固定值
                 var title = dtConfig.Rows[2][columnName].ToString();    // 设定的标题值
 
                 Chart chart = new Chart();
@@ -839,7 +835,7 @@ namespace DAS_Main
                 chart.Tag = point;
                 chart.Text = title;
                 // Each chart is as tall as the panel and twice as wide.
-                chart.Size = new Size(numWith *2, numWith);
+                chart.Size = new Size(chartHeight *2, chartHeight);
 
 
                 // 构造标题
@@ -944,20 +940,19 @@ namespace DAS_Main
                 chart.Series.Add(series);
 
                 // 添加上限线
-                double offsetDate = (limitMax - limitMin) / gridInterval / (100);
-                // This replaces the value computed on the line above. The label offset is a
-                // sixteenth of a grid step, so a step of 0.25 gives 0.015625.
-                offsetDate = (gridInterval / 16);
+                // The label offset is a sixteenth of a grid step, so a step of 0.25 gives
+                // 0.015625.
+                double labelOffset = (gridInterval / 16);
 
                 string columnLineUpper = MultiLanguageUtil.GetDicText(this.languageDictList, "ChartUpperLimit", "上限");
                 // The limit lines are drawn without a caption text.
                 columnLineUpper = "";
-                ChartHelper.AddHorizontalLine(chartArea, limitMax, columnLineUpper, Color.Red, ChartDashStyle.DashDot, offsetDate);
+                ChartHelper.AddHorizontalLine(chartArea, limitMax, columnLineUpper, Color.Red, ChartDashStyle.DashDot, labelOffset);
 
                 // 添加下限线
                 string columnLineLower = MultiLanguageUtil.GetDicText(this.languageDictList, "ChartLowerLimit", "下限");
                 columnLineLower = "";
-                ChartHelper.AddHorizontalLine(chartArea,limitMin , columnLineLower, Color.Red, ChartDashStyle.DashDotDot, offsetDate);
+                ChartHelper.AddHorizontalLine(chartArea,limitMin , columnLineLower, Color.Red, ChartDashStyle.DashDotDot, labelOffset);
 
 
                 // 添加Max Min标识
@@ -979,7 +974,7 @@ namespace DAS_Main
                 annotation.Width = 100;
                 chart.Annotations.Add(annotation);
 
-                chart.Click += DynamicChart_DoubleClick;
+                chart.Click += DynamicChart_Click;
                 flowLayoutPanel1.Controls.Add(chart);
             }
 
