@@ -43,17 +43,17 @@ namespace DAS_Main
                 int nChannel = Ext.ToInt(dr["channel"]);
 
                 //获取属性名
-                PropertyInfo pNameType = data.GetType().GetProperty("Point" + nChannel.ToString() + "_Type");
+                PropertyInfo typePi = data.GetType().GetProperty("Point" + nChannel.ToString() + "_Type");
                 // A channel with no matching "PointN_Type" property on the data object is skipped.
                 // For example, channel 9 is skipped when the object exposes only Point1 to Point8.
-                if (Ext.IsEmpty(pNameType))
+                if (Ext.IsEmpty(typePi))
                 {
                     continue;
                 }
 
                 //获取属性当前的值
                 UnitDigitStatus
-                    unitDigitStatus = (UnitDigitStatus)pNameType.GetValue(data); //获取当前值的小数点位数和单位
+                    unitDigitStatus = (UnitDigitStatus)typePi.GetValue(data); //获取当前值的小数点位数和单位
                 if (Ext.IsEmpty(unitDigitStatus))
                 {
                     continue;
@@ -124,8 +124,8 @@ namespace DAS_Main
                 int nChannel = Ext.ToInt(dr["channel"]);
 
                 //获取属性名
-                PropertyInfo pNameType = data.GetType().GetProperty("Point" + nChannel.ToString() + "_Type");
-                if (Ext.IsEmpty(pNameType))
+                PropertyInfo typePi = data.GetType().GetProperty("Point" + nChannel.ToString() + "_Type");
+                if (Ext.IsEmpty(typePi))
                 {
                     continue;
                 }
@@ -136,13 +136,13 @@ namespace DAS_Main
 
                 //获取属性当前的值
                 string
-                    nValue = data.GetType().GetProperty("Point" + nChannel.ToString())
+                    strValue = data.GetType().GetProperty("Point" + nChannel.ToString())
                         .GetValue(data)
                         .ToString(); // 当前数值
 
                 //获取属性当前的值
                 UnitDigitStatus
-                    unitDigitStatus = (UnitDigitStatus)pNameType.GetValue(data); //获取当前值的小数点位数和单位
+                    unitDigitStatus = (UnitDigitStatus)typePi.GetValue(data); //获取当前值的小数点位数和单位
                 if (Ext.IsEmpty(unitDigitStatus))
                 {
                     continue;
@@ -183,11 +183,11 @@ namespace DAS_Main
 
                     if (findRow >= 0)
                     {
-                        newRow[findCol] = Ext.ToDecimal(nValue);
+                        newRow[findCol] = Ext.ToDecimal(strValue);
                         timelyPoints.Add(findCol);
 
                         //检查是否达到上下阀值，是就发出警告信息
-                        checkDataAlert(findCol, Ext.ToDecimal(nValue));
+                        checkDataAlert(findCol, Ext.ToDecimal(strValue));
                     }
                     else
                     {
@@ -195,11 +195,11 @@ namespace DAS_Main
                         // Because that column is already filled in the last row, the append branch
                         // below adds a new row.
                         findCol = "point" + pointList[0];
-                        newRow[findCol] = Ext.ToDecimal(nValue);
+                        newRow[findCol] = Ext.ToDecimal(strValue);
                         timelyPoints.Add(findCol);
 
                         //检查是否达到上下阀值，是就发出警告信息
-                        checkDataAlert(findCol, Ext.ToDecimal(nValue));
+                        checkDataAlert(findCol, Ext.ToDecimal(strValue));
                     }
                 }
                 else
@@ -216,11 +216,11 @@ namespace DAS_Main
                         {
                             // A reading with a nonzero error flag is stored as an empty string.
                             // The alert check below still receives the parsed value.
-                            newRow["point" + pointId] = nErr == 0 ? nValue : "";
+                            newRow["point" + pointId] = nErr == 0 ? strValue : "";
                             timelyPoints.Add("point" + pointId);
 
                             //检查是否达到上下阀值，是就发出警告信息
-                            checkDataAlert("point" + pointId, Ext.ToDecimal(nValue));
+                            checkDataAlert("point" + pointId, Ext.ToDecimal(strValue));
                         }
                     }
                 }
@@ -241,18 +241,17 @@ namespace DAS_Main
             // appended or overwritten.
             iAutoNum++; //迭代+1
 
-            DataTable dtNowValue = dtLast;
             bool appendFlag = false; //记录追加标记
 
             // An empty table always starts with an appended row.
-            if (dtNowValue.Rows.Count == 0) //最后一行是空白的，直接追加一行新数据
+            if (dtLast.Rows.Count == 0) //最后一行是空白的，直接追加一行新数据
             {
                 appendFlag = true;
             }
             else
             {
                 //从最后一行的list中找到同名的点数，删除掉，然后把新数据重新添加进去
-                DataRow dataRow = dtNowValue.Rows[dtNowValue.Rows.Count - 1];
+                DataRow dataRow = dtLast.Rows[dtLast.Rows.Count - 1];
                 // A new row is appended as soon as any column just filled already holds a value in
                 // the last row. Otherwise the reading completes the existing row in place.
                 if (Ext.IsNotEmpty(dataRow))
@@ -275,15 +274,15 @@ namespace DAS_Main
                 newRow["title"] = createSerialNumber();
                 // newRow was only created from dtLast and never attached, so its values are copied
                 // into a new row through ItemArray.
-                dtNowValue.Rows.Add(newRow.ItemArray);
+                dtLast.Rows.Add(newRow.ItemArray);
 
                 dgListAutoMoveDown(true);
             }
             else
             {
-                int pos = dtNowValue.Rows.Count - 1;
+                int pos = dtLast.Rows.Count - 1;
                 //寻找指定的替换行
-                DataRow replaceRow = dtNowValue.Rows[pos];
+                DataRow replaceRow = dtLast.Rows[pos];
                 if (Ext.IsNotEmpty(replaceRow))
                 {
                     foreach (string pointName in timelyPoints) //循环即时点数
@@ -292,11 +291,11 @@ namespace DAS_Main
                         // the last row is updated.
                         if (findRow >= 0)
                         {
-                            dtNowValue.Rows[findRow][pointName] = newRow[pointName];
+                            dtLast.Rows[findRow][pointName] = newRow[pointName];
                         }
                         else
                         {
-                            dtNowValue.Rows[pos][pointName] = newRow[pointName];
+                            dtLast.Rows[pos][pointName] = newRow[pointName];
                         }
                     }
                 }
@@ -323,7 +322,7 @@ namespace DAS_Main
                 string[] pointList = strPointList.Split(',');
                 foreach (string pointId in pointList)
                 {
-                    string pointName = "point" + pointId.ToString();
+                    string pointName = "point" + pointId;
                     // Each point of this port filled by this reading is pushed to its chart from
                     // newRow. A point not filled this time is left off its chart.
                     if (!timelyPoints.Contains(pointName)) continue;
@@ -353,8 +352,7 @@ namespace DAS_Main
             {
                 List<string> timelyPoints = new List<string>();
 
-                string strPointList = bleDev.PointListStr;
-                string[] pointList = strPointList.Split(',');
+                string[] pointList = bleDev.PointListStr.Split(',');
                 // Marks a reading that counts as a collected record for bleDev.AutoCollectionNum.
                 // This happens on a one-shot write or on a save with bleSavePoint set to "all".
                 bool bleAppendRecord = false;
@@ -451,18 +449,17 @@ namespace DAS_Main
                 //选择数据表格判断数据是追加，还是覆盖
                 bleSavePoint = "";
 
-                DataTable dtNowValue = dtLast;
                 bool appendFlag = false; //记录追加标记
                 int replacePos = -1;
 
-                if (dtNowValue.Rows.Count == 0) //最后一行是空白的，直接追加一行新数据
+                if (dtLast.Rows.Count == 0) //最后一行是空白的，直接追加一行新数据
                 {
                     appendFlag = true;
                 }
                 else
                 {
                     //从最后一行的list中找到同名的点数，删除掉，然后把新数据重新添加进去
-                    DataRow dataRow = dtNowValue.Rows[dtNowValue.Rows.Count - 1];
+                    DataRow dataRow = dtLast.Rows[dtLast.Rows.Count - 1];
                     // Any filled target column in the last row forces an append. An empty one
                     // marks the last row as the overwrite target.
                     foreach (string pointName in timelyPoints) //循环即时点数
@@ -473,7 +470,7 @@ namespace DAS_Main
                         }
                         else
                         {
-                            replacePos = dtNowValue.Rows.Count - 1;
+                            replacePos = dtLast.Rows.Count - 1;
                         }
                     }
 
@@ -483,9 +480,9 @@ namespace DAS_Main
                     if (!appendFlag)
                     {
                         //从最后一行往前，排除完整的行
-                        for (int i = dtNowValue.Rows.Count - 1; i >= 0; i--)
+                        for (int i = dtLast.Rows.Count - 1; i >= 0; i--)
                         {
-                            DataRow drLast = dtNowValue.Rows[i];
+                            DataRow drLast = dtLast.Rows[i];
                             bool findFlag = false;
                             foreach (string pointName in timelyPoints)
                             {
@@ -508,7 +505,7 @@ namespace DAS_Main
                 if (appendFlag) //是否判断标记为追加数据
                 {
                     newRow["title"] = createSerialNumber();
-                    dtNowValue.Rows.Add(newRow.ItemArray);
+                    dtLast.Rows.Add(newRow.ItemArray);
                     dgListAutoMoveDown(true);
 
                     // bleiAutoNum rises only on appends. The serial counter iAutoNum rises on
@@ -520,7 +517,7 @@ namespace DAS_Main
                     //寻找指定的替换行
                     foreach (string pointName in timelyPoints) //循环即时点数
                     {
-                        dtNowValue.Rows[replacePos][pointName] = newRow[pointName];
+                        dtLast.Rows[replacePos][pointName] = newRow[pointName];
                     }
                 }
 
@@ -566,12 +563,11 @@ namespace DAS_Main
 
                     dr["now_value"] = data.Val;
 
-                    string strPointList = bleDev.PointListStr;
-                    string[] pointList = strPointList.Split(',');
+                    string[] pointList = bleDev.PointListStr.Split(',');
                     foreach (string pointId in pointList)
                     {
                         // The monitor check runs once per configured point with the same value.
-                        checkDataMonitor("point" + pointId.ToString(), data.Val);
+                        checkDataMonitor("point" + pointId, data.Val);
                     }
                 }
 
@@ -598,8 +594,7 @@ namespace DAS_Main
             }
             else
             {
-                string strPointList = bleDev.PointListStr;
-                string[] pointList = strPointList.Split(',');
+                string[] pointList = bleDev.PointListStr.Split(',');
                 foreach (string pointId in pointList)
                 {
                     string pointName = "point" + pointId;
@@ -621,14 +616,14 @@ namespace DAS_Main
 
         #endregion
 
-        #region DataGridView1滚动条开始滚动和结束滚动事件
+        #region dgLast滚动条开始滚动和结束滚动事件
 
-        private void DataGridView1_VScroll(object sender, ScrollEventArgs e)
+        private void dgLast_Scroll(object sender, ScrollEventArgs e)
         {
             UserStartedScrolling();
         }
 
-        private void DataGridView1_MouseWheel(object sender, MouseEventArgs e)
+        private void dgLast_MouseWheel(object sender, MouseEventArgs e)
         {
             UserStartedScrolling();
         }
@@ -670,7 +665,7 @@ namespace DAS_Main
                         }
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
             }
@@ -721,9 +716,7 @@ namespace DAS_Main
                 byte[] rb = deviceHelper.receiveDataList.ToArray(); //列表数据转发byte
                 deviceHelper.receiveDataList.Clear(); //清空接收列表
 
-                string str = CommonHelper.byteToHexStr(rb, true);
-                string log = " > > 接收到数据： " + str;
-                Console.WriteLine(log);
+                Console.WriteLine(" > > 接收到数据： " + CommonHelper.byteToHexStr(rb, true));
 
                 //如果是回发命令
                 if (rb.Length > 4 && Ext.ToInt(rb[4]) == Ext.ToInt(rb[0]))
@@ -958,13 +951,13 @@ namespace DAS_Main
                 foreach (DataRow dr in dtBleDeviceList.Rows) //循环数据表
                 {
                     bool existFlag = false;
-                    foreach (BleCore dataSerial in bleDevHelperList)
+                    foreach (BleCore bleCore in bleDevHelperList)
                     {
-                        if (dataSerial.DeviceMac == dr["device_mac"].ToString())
+                        if (bleCore.DeviceMac == dr["device_mac"].ToString())
                         {
                             // A device that is kept picks up an edited point list without
                             // reconnecting.
-                            dataSerial.PointListStr = dr["point_list"].ToString();
+                            bleCore.PointListStr = dr["point_list"].ToString();
                             existFlag = true;
                             break;
                         }
@@ -998,7 +991,7 @@ namespace DAS_Main
         #region 添加一个BLE设备
 
         //添加一个BLE设备
-        public void AddBleDevice(BleDeviceList bleRow, bool connectFlag, bool PairFlag)
+        public void AddBleDevice(BleDeviceList bleRow, bool connectFlag, bool pairFlag)
         {
             //临时处理,把:替换掉转成16位数字
             ulong bluetoothAddress = BluetoothAddressConvert.MacStringToBluetoothAddress(bleRow.device_mac);
@@ -1012,7 +1005,7 @@ namespace DAS_Main
             device.DeviceBluetoothAddress = bluetoothAddress; //整型的地址
             device.DeviceId = bleRow.device_id;
             // Any sync_status other than 1 is treated as not synchronised.
-            device.IsSync = (bleRow.sync_status == 1 ? 1 : 0) != 0;
+            device.IsSync = bleRow.sync_status == 1;
 
             device.IsAutoReconnect = true; //断线后自动重连
             device.MaxReConnect = 9999999; //最大重连次数
@@ -1037,33 +1030,33 @@ namespace DAS_Main
                 // activation write.
                 Thread.Sleep(500);
 
-                string sdevice_mac = BluetoothAddressConvert.BluetoothAddressToMacString(ble.BluetoothAddress);
+                string deviceMac = BluetoothAddressConvert.BluetoothAddressToMacString(ble.BluetoothAddress);
                 foreach (DataRow dr in dtBleDeviceList.Rows) //循环数据表
                 {
-                    if (dr["device_mac"].ToString() != sdevice_mac) //设备mac一致
+                    if (dr["device_mac"].ToString() != deviceMac) //设备mac一致
                     {
                         continue;
                     }
 
                     //激活设备
-                    byte[] data1 = new byte[1];
+                    byte[] buffer = new byte[1];
                     // The activation byte is 0xF1, or 0xF3 when the table row has sync enabled. It
                     // is written only to the helper with the matching MAC.
-                    data1[0] = 0xF1; //11110001
+                    buffer[0] = 0xF1; //11110001
 
                     if (Ext.ToBool(dr["sync_status"]))
                     {
-                        data1[0] = 0xF3; //11110011
+                        buffer[0] = 0xF3; //11110011
                     }
 
                     foreach (var dev in bleDevHelperList.ToList())
                     {
-                        if (dev.DeviceMac != sdevice_mac)
+                        if (dev.DeviceMac != deviceMac)
                         {
                             continue;
                         }
 
-                        dev.Write(data1);
+                        dev.Write(buffer);
                         break;
                     }
 
@@ -1118,7 +1111,7 @@ namespace DAS_Main
                     RunAsync(() => { device.StartScanConnect(false, true); });
                 }
 
-                if (PairFlag)
+                if (pairFlag)
                 {
                     RunAsync(() => { device.Pairing(bluetoothAddress); });
                 }
@@ -1273,10 +1266,7 @@ namespace DAS_Main
                     continue;
                 }
 
-                if (closeResult)
-                {
-                }
-                else
+                if (!closeResult)
                 {
                     CustomMessageBox.Show(
                         deviceHelper.msg,
@@ -1292,18 +1282,18 @@ namespace DAS_Main
             btnOpen.Enabled = true;
             btnClose.Enabled = false;
 
-            bool blefindFlag = false;
+            bool bleConnectedFlag = false;
             foreach (BleCore bleCore in bleDevHelperList)
             {
                 if (bleCore.IsConnected)
                 {
-                    blefindFlag = true;
+                    bleConnectedFlag = true;
                     break;
                 }
             }
 
             // The collection buttons stay enabled while any BLE device is still connected.
-            if (!blefindFlag)
+            if (!bleConnectedFlag)
             {
                 btnAutoStart.Enabled = false;
                 btnAutoStop.Enabled = false;

@@ -102,10 +102,10 @@ namespace DAS_Main
             // the image is in use.
             picLogo.Image = Image.FromFile(Path.Combine(Application.StartupPath, "images", "logo.png"));
 
-            //DataGridView1_VScroll 滚轮时执行的操作 初始化
-            dgLast.Scroll += DataGridView1_VScroll;
+            //dgLast_Scroll 滚轮时执行的操作 初始化
+            dgLast.Scroll += dgLast_Scroll;
             //捕获鼠标滚轮事件
-            dgLast.MouseWheel += DataGridView1_MouseWheel;
+            dgLast.MouseWheel += dgLast_MouseWheel;
             //初始化 更新开关状态 计时器
             autoScrollResumeTimer = new System.Windows.Forms.Timer();
             // While the user scrolls dgLast, userIsScrolling holds off automatic scrolling. This
