@@ -177,7 +177,7 @@ namespace DAS.Tests
         public void CollectOnePointOrAllGivesOneReadingWithItsUnitAndDigits()
         {
             // without points the combo box has no selection, so there is nothing to collect
-            Call(form, "btnCollection1_Click", Control<Button>(form, "btnCollection1"), EventArgs.Empty);
+            Call(form, "btnCollection_Click", Control<Button>(form, "btnCollection1"), EventArgs.Empty);
             Assert.Equal("", Get<string>(form, "savePoint"));
 
             StoredGaugeConnects();

@@ -238,7 +238,7 @@ namespace DAS_Main
             this.dgConfig.RowTemplate.Height = 27;
             this.dgConfig.Size = new System.Drawing.Size(828, 370);
             this.dgConfig.TabIndex = 1;
-            this.dgConfig.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgSetup_CellValueChanged);
+            this.dgConfig.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgConfig_CellValueChanged);
             // 
             // gbData
             // 
@@ -473,7 +473,7 @@ namespace DAS_Main
             this.btnCollection8.TabIndex = 38;
             this.btnCollection8.Text = "采集8";
             this.btnCollection8.UseVisualStyleBackColor = true;
-            this.btnCollection8.Click += new System.EventHandler(this.btnCollection1_Click);
+            this.btnCollection8.Click += new System.EventHandler(this.btnCollection_Click);
             // 
             // btnCollection7
             // 
@@ -484,7 +484,7 @@ namespace DAS_Main
             this.btnCollection7.TabIndex = 38;
             this.btnCollection7.Text = "采集7";
             this.btnCollection7.UseVisualStyleBackColor = true;
-            this.btnCollection7.Click += new System.EventHandler(this.btnCollection1_Click);
+            this.btnCollection7.Click += new System.EventHandler(this.btnCollection_Click);
             // 
             // btnCollection6
             // 
@@ -495,7 +495,7 @@ namespace DAS_Main
             this.btnCollection6.TabIndex = 38;
             this.btnCollection6.Text = "采集6";
             this.btnCollection6.UseVisualStyleBackColor = true;
-            this.btnCollection6.Click += new System.EventHandler(this.btnCollection1_Click);
+            this.btnCollection6.Click += new System.EventHandler(this.btnCollection_Click);
             // 
             // btnCollection5
             // 
@@ -506,7 +506,7 @@ namespace DAS_Main
             this.btnCollection5.TabIndex = 38;
             this.btnCollection5.Text = "采集5";
             this.btnCollection5.UseVisualStyleBackColor = true;
-            this.btnCollection5.Click += new System.EventHandler(this.btnCollection1_Click);
+            this.btnCollection5.Click += new System.EventHandler(this.btnCollection_Click);
             // 
             // btnCollection4
             // 
@@ -517,7 +517,7 @@ namespace DAS_Main
             this.btnCollection4.TabIndex = 37;
             this.btnCollection4.Text = "采集4";
             this.btnCollection4.UseVisualStyleBackColor = true;
-            this.btnCollection4.Click += new System.EventHandler(this.btnCollection1_Click);
+            this.btnCollection4.Click += new System.EventHandler(this.btnCollection_Click);
             // 
             // btnCollection3
             // 
@@ -528,7 +528,7 @@ namespace DAS_Main
             this.btnCollection3.TabIndex = 36;
             this.btnCollection3.Text = "采集3";
             this.btnCollection3.UseVisualStyleBackColor = true;
-            this.btnCollection3.Click += new System.EventHandler(this.btnCollection1_Click);
+            this.btnCollection3.Click += new System.EventHandler(this.btnCollection_Click);
             // 
             // btnCollection2
             // 
@@ -539,7 +539,7 @@ namespace DAS_Main
             this.btnCollection2.TabIndex = 35;
             this.btnCollection2.Text = "采集2";
             this.btnCollection2.UseVisualStyleBackColor = true;
-            this.btnCollection2.Click += new System.EventHandler(this.btnCollection1_Click);
+            this.btnCollection2.Click += new System.EventHandler(this.btnCollection_Click);
             // 
             // cboPoint1
             // 
@@ -560,7 +560,7 @@ namespace DAS_Main
             this.btnCollectionAll.TabIndex = 9;
             this.btnCollectionAll.Text = "全部采集";
             this.btnCollectionAll.UseVisualStyleBackColor = true;
-            this.btnCollectionAll.Click += new System.EventHandler(this.btnCollection1_Click);
+            this.btnCollectionAll.Click += new System.EventHandler(this.btnCollection_Click);
             // 
             // btnCollection1
             // 
@@ -571,7 +571,7 @@ namespace DAS_Main
             this.btnCollection1.TabIndex = 1;
             this.btnCollection1.Text = "采集1";
             this.btnCollection1.UseVisualStyleBackColor = true;
-            this.btnCollection1.Click += new System.EventHandler(this.btnCollection1_Click);
+            this.btnCollection1.Click += new System.EventHandler(this.btnCollection_Click);
             // 
             // timerDeviceNowData
             // 

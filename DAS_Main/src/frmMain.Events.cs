@@ -33,14 +33,14 @@ namespace DAS_Main
             // including the language, the database path and the history menu.
             configHelper.LoadConfig();
             //读取上次默认语言
-            string currentNewLanguageType = configHelper.Config.DefaultLanguage;
+            string currentLanguageType = configHelper.Config.DefaultLanguage;
             for (int i = 0; i < cboLanguage.Items.Count; i++)
             {
                 // The config stores "Chinese" while the combo box shows "中文", so the stored name
                 // is mapped to the displayed text before matching. Any other value, such as
                 // "English", is compared unchanged.
-                string str_chinese = currentNewLanguageType == "Chinese" ? "中文" : currentNewLanguageType;
-                if (cboLanguage.Items[i].ToString() == str_chinese)
+                string displayName = currentLanguageType == "Chinese" ? "中文" : currentLanguageType;
+                if (cboLanguage.Items[i].ToString() == displayName)
                 {
                     cboLanguage.SelectedIndex = i;//这里设置ComboBox的选项
                 }
@@ -50,17 +50,13 @@ namespace DAS_Main
                 // This maps the displayed name back to the key the language files use. If no combo
                 // item matched, SelectedIndex stays below 0 and the control texts are not
                 // translated here.
-                currentNewLanguageType = currentNewLanguageType == "中文" ? "Chinese" : currentNewLanguageType;
-                MultiLanguageUtil.SetTextContentForAllControls(this, currentNewLanguageType);
-                languageDictList = MultiLanguageUtil.ReadXMLTextList(this, currentNewLanguageType);
-               foreach (ToolStripMenuItem controlx in this.menuStrip1.Items)
-                {
-                }
-
+                currentLanguageType = currentLanguageType == "中文" ? "Chinese" : currentLanguageType;
+                MultiLanguageUtil.SetTextContentForAllControls(this, currentLanguageType);
+                languageDictList = MultiLanguageUtil.ReadXMLTextList(this, currentLanguageType);
             }
 
             //读取默认文本
-            Dictionary<string, string> fromDefaultDict = MultiLanguageUtil.ReadXMLText(this, currentNewLanguageType);
+            Dictionary<string, string> fromDefaultDict = MultiLanguageUtil.ReadXMLText(this, currentLanguageType);
             // The dictionary indexer throws KeyNotFoundException if the language file has no
             // "DAS_Main.frmMain" entry, which aborts the rest of the load.
             FormDefaultText = fromDefaultDict["DAS_Main.frmMain"];
@@ -112,7 +108,7 @@ namespace DAS_Main
             // timer clears the flag 2 s after it is started and then stops itself, so it fires
             // once per start.
             autoScrollResumeTimer.Interval = 2000; // 2秒后恢复自动滚动
-            autoScrollResumeTimer.Tick += (senderxx, exx) =>
+            autoScrollResumeTimer.Tick += (s, args) =>
             {
                 userIsScrolling = false; // 2秒后恢复自动滚动
                 autoScrollResumeTimer.Stop(); // 停止计时器
@@ -210,8 +206,7 @@ namespace DAS_Main
              //1.读取数据 多通道
 
              byte[] buf = CommonHelper.StringToByteArray("0103303F81EB8501F2FFFFFFFF02FFFFFFFFFF03FFFFFFFFFF04FFFFFFFFFF05FFFFFFFFFF06FFFFFFFFFF07FFFFFFFFFF08FF8C3E");
-             string result = "";
-             result = devList[0].ExplainData(buf);
+             string result = devList[0].ExplainData(buf);
 
             rtbText.AppendText(result);
 
@@ -300,9 +295,7 @@ namespace DAS_Main
                // effect immediately.
                if(chkAutoNoLimit.Checked || iAutoNum < Ext.ToInt(txtAutoLimit.Text))
                 {
-                    List<int> arrPointId = new List<int>();
                     savePoint = "all";
-                    arrPointId.Add(999999);
                 }
             }
 
@@ -328,9 +321,7 @@ namespace DAS_Main
 
             if (bNeedSendBle)
             {
-                List<int> arrPointId = new List<int>();
                 bleSavePoint = "all";
-                arrPointId.Add(999999);
 
                 //改为循环写入
                 if (bleDevHelperList!=null)
@@ -487,9 +478,7 @@ namespace DAS_Main
                 //发送读取数据指令
                 foreach (DeviceHelper dev in devList)
                 {
-                    string cmd = "";
                     int minCn = dev.minChannel;
-                    int maxCn = dev.maxChannel;
                     // For example, with minChannel 2 and maxChannel 5, allCn is 4.
                     int allCn = dev.maxChannel - dev.minChannel + 1;
                     // Each channel spans 3 registers. The start address is (minChannel−1)×3 in
@@ -501,11 +490,11 @@ namespace DAS_Main
                     string regValue = (allCn * 3).ToString("X").PadLeft(4, '0');
 
                     string newCmd = dev.GetDeviceNo() + "03" + regAddress + regValue;
-                    byte[] buf = CommonHelper.StringToByteArray(newCmd.ToString());
+                    byte[] buf = CommonHelper.StringToByteArray(newCmd);
                     // The CRC is computed over the frame bytes and appended as 4 hex digits after
                     // them.
                     string resultStr = CommonHelper.CalcCRC16(buf).ToString("X").PadLeft(4, '0');
-                    cmd = newCmd + resultStr;
+                    string cmd = newCmd + resultStr;
                     // devSendCmd and devWaitTime must already hold an entry for every PortName in
                     // devList. Otherwise the indexer throws, and the catch below stops all
                     // polling.
@@ -529,7 +518,7 @@ namespace DAS_Main
                         }
                         else
                         {
-                            devWaitTime[dev.PortName] = Ext.ToInt(devWaitTime[dev.PortName]) + 1;
+                            devWaitTime[dev.PortName] = devWaitTime[dev.PortName] + 1;
                         }
                     }
                 }
@@ -570,13 +559,13 @@ namespace DAS_Main
         /// <summary>
         /// 蓝牙采集指令
         /// </summary>
-        private void btnCollection1_Click(object sender, EventArgs e)
+        private void btnCollection_Click(object sender, EventArgs e)
         {
-            System.Windows.Forms.Button btnx = ((System.Windows.Forms.Button)(sender));
+            System.Windows.Forms.Button button = ((System.Windows.Forms.Button)(sender));
             List<int> arrPointId = new List<int>();
             // The button name selects the action. "btnCollectionAll" targets every point.
             // "btnCollection3" gives index 3 and reads the point from cboPoint3.
-            if (btnx.Name == "btnCollectionAll")
+            if (button.Name == "btnCollectionAll")
             {
                 //全部
                 savePoint = bleSavePoint = "all";
@@ -584,18 +573,18 @@ namespace DAS_Main
             }
             else
             {
-                int pointIndex = Ext.ToInt(btnx.Name.Replace("btnCollection", ""));
+                int pointIndex = Ext.ToInt(button.Name.Replace("btnCollection", ""));
                 if (pointIndex > 0)
                 {
                     //单点 
                     var items = this.Controls.Find("cboPoint" + pointIndex.ToString(), true);
                     if (items.Length > 0)
                     {
-                        System.Windows.Forms.ComboBox cboPointx = (System.Windows.Forms.ComboBox)items[0];
-                        int selectedIndex = cboPointx.SelectedIndex;
+                        System.Windows.Forms.ComboBox cboPoint = (System.Windows.Forms.ComboBox)items[0];
+                        int selectedIndex = cboPoint.SelectedIndex;
                         // A combo box with no selection (SelectedIndex −1) has no point to collect.
                         if (selectedIndex < 0) return;
-                        int pointValue = Ext.ToInt(cboPointx.Items[selectedIndex]);
+                        int pointValue = Ext.ToInt(cboPoint.Items[selectedIndex]);
                         // Both the wired and the BLE save targets are set, so replies from either
                         // source are stored under this point.
                         savePoint = bleSavePoint = "point" + pointValue.ToString();
@@ -630,24 +619,13 @@ namespace DAS_Main
         #endregion
 
 
-        private void dgSetup_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        private void dgConfig_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             // Events raised while the grid is being built or emptied are ignored, and so are
             // header-row events.
             if (dgConfig.Rows.Count <= 0 || dgConfig.Columns.Count <= 0) return;
             if (e.RowIndex < 0) return;
-            //1. 先要判断目标值当前存不存在
-            List<int> arrPointId = new List<int>();
-            foreach (DataRow dr in dtDeviceList.Rows)
-            {
-                string[] arrPoint = dr["point_list"].ToString().Split(',');
-                for (int index = 0; index < arrPoint.Length; index++)
-                {
-                    arrPointId.Add(Ext.ToInt(arrPoint[index]));
-                }
-            }
-
-            //2. 把修改后的值回写到数据库
+            //把修改后的值回写到数据库
             try
             {
                 DataRow dr = dtConfig.Rows[e.RowIndex];
@@ -658,15 +636,15 @@ namespace DAS_Main
                 Console.WriteLine(log);
 
                 var id = Ext.ToInt(dr["id"]);
-                Dictionary<string, Object> dir = new Dictionary<string, Object>();
+                Dictionary<string, Object> updates = new Dictionary<string, Object>();
                 // Only rows with an existing database id are written back. Rows with id 0 or no id
                 // are left unsaved.
                 if (id > 0)
                 {
                     // The value is taken from the bound DataTable row, not from the grid cell, and
                     // stored as a string.
-                    dir.Add(colName, (dr[colName].ToString()));
-                    int n = sqlHelper.Update("project_config", dir, $"id={id}");
+                    updates.Add(colName, (dr[colName].ToString()));
+                    sqlHelper.Update("project_config", updates, $"id={id}");
 
                     // The chart is rebuilt after each saved edit, so changed settings show at
                     // once.
@@ -675,7 +653,7 @@ namespace DAS_Main
             }
             catch(Exception ex)
             {
-                System.Console.WriteLine("dgSetup_CellValueChanged => " + ex.Message);
+                System.Console.WriteLine("dgConfig_CellValueChanged => " + ex.Message);
                 CustomMessageBox.Show(String.Format(MultiLanguageUtil.GetDicText(languageDictList, "btnSave_Click_Msg2", "保存时出错：{0}"), ex.Message), MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"), MessageBoxButtons.OK, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
             }
         }
@@ -767,18 +745,14 @@ namespace DAS_Main
         {
             if (e.ColumnIndex == dgDeviceList.Columns["set_zero"].Index && e.RowIndex >= 0)
             {
-                int r1 = e.RowIndex;
-                int c1 = e.ColumnIndex;
-
                 // The row comes from the first selected cell. The columns read are cell 0,
                 // "channel" and "com_port".
                 int r = dgDeviceList.SelectedCells[0].RowIndex;
-                int deviceId = Ext.ToInt(dgDeviceList.Rows[r].Cells[0].Value);
                 int channel = Ext.ToInt(dgDeviceList.Rows[r].Cells["channel"].Value);
-                string deviceName = dgDeviceList.Rows[r].Cells["com_port"].Value.ToString();
+                string portName = dgDeviceList.Rows[r].Cells["com_port"].Value.ToString();
                 foreach (DeviceHelper dev in devList)
                 {
-                    if (dev.PortName != deviceName)
+                    if (dev.PortName != portName)
                     {
                         continue;
                     }
@@ -840,9 +814,7 @@ namespace DAS_Main
             timerDeviceNowData.Enabled = false;
             foreach (DeviceHelper dev in devList)
             {
-                string cmd = "";
-                cmd = dev.GetDeviceNo() + "100018000810000100010001000100010001000100014DFA";
-                dev.SendCmd(cmd);
+                dev.SendCmd(dev.GetDeviceNo() + "100018000810000100010001000100010001000100014DFA");
             }
             timerDeviceNowData.Enabled = true;
         }
@@ -856,9 +828,7 @@ namespace DAS_Main
             timerDeviceNowData.Enabled = false;
             foreach (DeviceHelper dev in devList)
             {
-                string cmd = "";
-                cmd = dev.GetDeviceNo() + "10001800081000020002000200020002000200020002D78D";
-                dev.SendCmd(cmd);
+                dev.SendCmd(dev.GetDeviceNo() + "10001800081000020002000200020002000200020002D78D");
             }
             timerDeviceNowData.Enabled = true;
         }
@@ -872,7 +842,6 @@ namespace DAS_Main
         private void dgBleDeviceList_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             int r1 = e.RowIndex;
-            int c1 = e.ColumnIndex;
 
             //1. 是否保存至库中 数据上传至服务器平台
             if (e.ColumnIndex == dgBleDeviceList.Columns["op_sync_status"].Index && e.RowIndex >= 0)
@@ -880,7 +849,7 @@ namespace DAS_Main
                 var cell = (dgBleDeviceList.Rows[e.RowIndex].Cells["op_sync_status"]) as DataGridViewCheckBoxCell;
                 if (cell != null)
                 {
-                    var ch = new byte[] { 241 };
+                    byte[] ch;
                     // The checkbox value before the click decides the direction. Only switching
                     // sync on asks for confirmation, and declining leaves the grid, the table and
                     // the database unchanged.
@@ -924,7 +893,7 @@ namespace DAS_Main
                         ch = new byte[] { 0xF1 };
                     }
 
-                    int r = Ext.ToInt(dgBleDeviceList.Rows[r1].Cells[0].Value);
+                    int deviceId = Ext.ToInt(dgBleDeviceList.Rows[r1].Cells[0].Value);
                     string deviceMac = dgBleDeviceList.Rows[r1].Cells["device_mac"].Value.ToString();
 
                     foreach (BleCore dev in bleDevHelperList)
@@ -943,9 +912,9 @@ namespace DAS_Main
                         } 
                     }
 
-                    Dictionary<string, Object> dir = new Dictionary<string, Object>();
-                    dir.Add("sync_status", isNew);
-                    sqlHelper.Update("ble_device_list", dir, $"id={r}");
+                    Dictionary<string, Object> updates = new Dictionary<string, Object>();
+                    updates.Add("sync_status", isNew);
+                    sqlHelper.Update("ble_device_list", updates, $"id={deviceId}");
 
 
                 }
@@ -1022,7 +991,6 @@ namespace DAS_Main
         private void dgLast_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex < 0) return;
-            var row = dgLast.Rows[e.RowIndex];
             dgLast.Rows[e.RowIndex].Selected = true;
         }
 
@@ -1083,8 +1051,6 @@ namespace DAS_Main
 
         private void btnTest1000_Click(object sender, EventArgs e)
         {
-            System.Data.DataTable dtLast1 = this.dtLast;
-
             //取
             List<int> arrPointId = new List<int>();
             foreach (DataRow dr in dtDeviceList.Rows)
@@ -1096,31 +1062,24 @@ namespace DAS_Main
                 }
             }
 
-            int index2;
-            index2 = dtLast1.Rows.Count;
+            int titleNumber = dtLast.Rows.Count;
             // This adds 1000 rows, with titles continuing after the current count. Each point
             // column gets a value from 1 to 99, because the upper bound of Random.Next is
             // exclusive.
             Random random = new Random();
             for (int i = 0; i < 1000; i++)
             {
-                System.Data.DataRow dr_new = dtLast1.NewRow();
-                dr_new["title"] = (index2 += 1);
-                dr_new["status"] = "OK";
-
-                int v1 = 1;
-                int v2 = 100;
-                int limitType = 0;
+                System.Data.DataRow newRow = dtLast.NewRow();
+                newRow["title"] = (titleNumber += 1);
+                newRow["status"] = "OK";
 
                 foreach (var point in arrPointId)
                 {
                     string columnName = $"point{point}";
-                    dr_new[columnName] = random.Next(v1, v2);
-
-                    limitType++;
+                    newRow[columnName] = random.Next(1, 100);
                 }
 
-                dtLast1.Rows.Add(dr_new);
+                dtLast.Rows.Add(newRow);
             }
         }
 
@@ -1228,16 +1187,15 @@ namespace DAS_Main
         /// </summary>
         private void LoadHistoryMenu()
         {
-            System.Windows.Forms.ToolStripMenuItem mu = this.mnuHisotry;
                 // The menu is cleared first, so reloading it does not duplicate entries.
-                mu.DropDownItems.Clear();
-            foreach (string hisotry in configHelper.Config.MenuHisotryList)
+                mnuHisotry.DropDownItems.Clear();
+            foreach (string historyPath in configHelper.Config.MenuHisotryList)
             {
-                System.Windows.Forms.ToolStripMenuItem hisotryItem = new System.Windows.Forms.ToolStripMenuItem(hisotry);
+                System.Windows.Forms.ToolStripMenuItem historyItem = new System.Windows.Forms.ToolStripMenuItem(historyPath);
                 // The "HistoryItem" tag marks entries that were built here.
-                hisotryItem.Tag = "HistoryItem";
-                hisotryItem.Click += this.HistoryItem_Click;
-                mu.DropDownItems.Add(hisotryItem);
+                historyItem.Tag = "HistoryItem";
+                historyItem.Click += this.HistoryItem_Click;
+                mnuHisotry.DropDownItems.Add(historyItem);
             }
 
         }
@@ -1247,8 +1205,8 @@ namespace DAS_Main
             var menu =(System.Windows.Forms.ToolStripMenuItem)sender;
 
             // The item text is the file path that gets opened.
-            string fileSave = menu.Text;
-            OpenDatabaseFile(fileSave);
+            string filePath = menu.Text;
+            OpenDatabaseFile(filePath);
         }
 
 

@@ -56,11 +56,11 @@ namespace DAS_Main {
             saveConfigData();
             saveListData(true);
             ToolStripMenuItem tsi = (sender as ToolStripMenuItem);
-            string tag = tsi.Name;
+            string senderName = tsi.Name;
             // Only the main menu item reloads the project. mnuSave2_Click forwards its own sender,
             // whose name differs, so saving from the recent-data tab skips InitSystem. The sender
             // must be a ToolStripMenuItem, otherwise tsi is null.
-            if (tag == "mnuFileSave") {
+            if (senderName == "mnuFileSave") {
                 InitSystem(projectId); //保存后再打开一次当前项目
             }
         }
@@ -122,20 +122,20 @@ namespace DAS_Main {
         /// <param name="e"></param>
         private void mnuExport_Click(object sender, EventArgs e) {
             DataTable dt = new DataTable();
-            string[] ignore = new string[] { "title", "status" };
+            string[] exportNames = new string[] { "title", "status" };
             List<string> colNames = new List<string>();
 
             //表头准备
             try {
                 foreach (DataGridViewColumn column in dgConfig.Columns) {
-                    bool isIgnore = false;
-                    if (ignore.Contains(column.Name)) {
-                        isIgnore = true;
+                    bool isExported = false;
+                    if (exportNames.Contains(column.Name)) {
+                        isExported = true;
                     }
                     if (column.Name.IndexOf("point") > -1) {
-                        isIgnore = true;
+                        isExported = true;
                     }
-                    if (!isIgnore) continue;
+                    if (!isExported) continue;
                     dt.Columns.Add(column.HeaderText, typeof(string));
                     colNames.Add(column.Name);
                 }
@@ -192,11 +192,11 @@ namespace DAS_Main {
                 DataRow drLast = dt.NewRow();
                 for (int i = 0; i < dgLast.Columns.Count; i++) {
                     DataGridViewColumn column = dgLast.Columns[i];
-                    bool isIgnore = false;
+                    bool isExported = false;
                     if (colNames.Contains(column.Name)) {
-                        isIgnore = true;
+                        isExported = true;
                     }
-                    if (!isIgnore) continue;
+                    if (!isExported) continue;
                     // Header cells are filled left to right, one for each matching dgLast column.
                     drLast[colIndex] = column.HeaderText;
                     colIndex++;
@@ -270,9 +270,8 @@ namespace DAS_Main {
                         IRow row = excelHelper.CreateLastRow(rowCount + ri);
                         for (int ci = 0; ci < colCount * 5; ci++) //5列宽
                         {
-                            string strColCount = "";
                             ICell cell = row.CreateCell(ci);
-                            cell.SetCellValue(strColCount);
+                            cell.SetCellValue("");
                         }
                     }
                     // Each chart takes a 5-column block to the right of the previous one, spanning
@@ -348,8 +347,8 @@ namespace DAS_Main {
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void mnuQualityReport_Click(object sender, EventArgs e) {
-            frmQualityReport Report = new frmQualityReport(this);
-            Report.Show();
+            frmQualityReport frm = new frmQualityReport(this);
+            frm.Show();
         }
         /// <summary>
         /// 帮助菜单显示
@@ -357,14 +356,14 @@ namespace DAS_Main {
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void mnuHelp_Click(object sender, EventArgs e) {
-            var aimPath = Path.Combine(Application.StartupPath, "help", "doc.pdf");
+            var helpFilePath = Path.Combine(Application.StartupPath, "help", "doc.pdf");
             // UseShellExecute lets Windows open the file with the program associated with .pdf;
             // on Unix the desktop's xdg-open does that. The document is expected in the help folder
             // under the startup directory.
             if (Environment.OSVersion.Platform == PlatformID.Unix)
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + aimPath + "\"") { UseShellExecute = false });
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + helpFilePath + "\"") { UseShellExecute = false });
             else
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(aimPath) { UseShellExecute = true });
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(helpFilePath) { UseShellExecute = true });
         }
         #endregion
 
@@ -422,12 +421,11 @@ namespace DAS_Main {
                 return;
             }
 
-            frmImageBox LoadImageFrm;
-            LoadImageFrm = new frmImageBox(this);
-            LoadImageFrm.LoadImage(picBox.Image);
+            frmImageBox frm = new frmImageBox(this);
+            frm.LoadImage(picBox.Image);
             // The editor is modal with this form as owner, so the main window waits until it
             // closes.
-            LoadImageFrm.ShowDialog(this);
+            frm.ShowDialog(this);
         }
         /// <summary>
         /// 双击图片打开文件
