@@ -204,20 +204,20 @@ namespace DAS_Main
         private void init()
         {
             // 设备列表
-            var reservedColumnsNew = new string[] { "device_name", "device_mac", "point_list" };
-            // Header texts are matched to reservedColumnsNew by index, so the localized entry
+            var deviceReservedColumns = new string[] { "device_name", "device_mac", "point_list" };
+            // Header texts are matched to deviceReservedColumns by index, so the localized entry
             // needs at least 3 comma-separated parts; the fourth default part is not used here.
-            var reservedTextsNew = MultiLanguageUtil.GetDicText(languageDictList, "DeviceListColumns", "设备编号,设备MAC,测点,连接").Split(',');
+            var deviceReservedTexts = MultiLanguageUtil.GetDicText(languageDictList, "DeviceListColumns", "设备编号,设备MAC,测点,连接").Split(',');
             for (int i = 0; i < dgDeviceList.Columns.Count; i++)
             {
                 var col = dgDeviceList.Columns[i];
                 var b = false;
-                for (int j = 0; j < reservedColumnsNew.Length; j++)
+                for (int j = 0; j < deviceReservedColumns.Length; j++)
                 {
-                    if (col.Name == reservedColumnsNew[j])
+                    if (col.Name == deviceReservedColumns[j])
                     {
                         b = true;
-                        col.HeaderText = reservedTextsNew[j];
+                        col.HeaderText = deviceReservedTexts[j];
                     }
                 }
                 // Every column not listed is hidden, including id; it stays in the grid because
@@ -233,8 +233,8 @@ namespace DAS_Main
             dtSearchList.Columns.Add("device_mac");
             dtSearchList.Columns.Add("device_id");
             dtSearchList.Columns.Add("device_address");
-            var reservedColumns1 = new string[] { "device_name", "device_mac" };
-            var reservedTexts1 = MultiLanguageUtil.GetDicText(languageDictList, "SearchDeviceListColumns", "设备编号,设备MAC").Split(',');
+            var searchReservedColumns = new string[] { "device_name", "device_mac" };
+            var searchReservedTexts = MultiLanguageUtil.GetDicText(languageDictList, "SearchDeviceListColumns", "设备编号,设备MAC").Split(',');
             // DataSource is set before the loop so the grid has already generated one column per
             // DataTable column for the loop to rename and hide.
             dgSearchList.DataSource = dtSearchList;
@@ -243,12 +243,12 @@ namespace DAS_Main
             foreach (DataGridViewTextBoxColumn col in dgSearchList.Columns)
             {
                 var b = false;
-                for (int j = 0; j < reservedColumns1.Length; j++)
+                for (int j = 0; j < searchReservedColumns.Length; j++)
                 {
-                    if (col.Name == reservedColumns1[j])
+                    if (col.Name == searchReservedColumns[j])
                     {
                         b = true;
-                        col.HeaderText = reservedTexts1[j];
+                        col.HeaderText = searchReservedTexts[j];
                     }
                 }
                 col.Visible = b;
@@ -367,13 +367,11 @@ namespace DAS_Main
                 deviceMac = dgSearchList.Rows[rowIndex].Cells["device_mac"].Value.ToString();
                 deviceId = dgSearchList.Rows[rowIndex].Cells["device_id"].Value.ToString();
                 deviceAddress = Convert.ToUInt64(dgSearchList.Rows[rowIndex].Cells["device_address"].Value.ToString());
-                bluetoothLEDevice = DeviceList.Where(u => u.DeviceId == deviceId).FirstOrDefault();
-               
             }
             else
             {
                 deviceName = bluetoothLEDevice.Name;
-                deviceMac = bluetoothLEDevice.BluetoothAddress.BluetoothAddressToMacString(); ;
+                deviceMac = bluetoothLEDevice.BluetoothAddress.BluetoothAddressToMacString();
                 deviceId = bluetoothLEDevice.DeviceId;
                 deviceAddress = bluetoothLEDevice.BluetoothAddress;
             }
@@ -382,12 +380,11 @@ namespace DAS_Main
             btnPairCancel_Click(this, null);
 
             // 获得设备编号
-            var num = 1;
-            num = db.ExecuteScalar("select count(*) from ble_device_list  where id>0").ToInt();
+            var num = db.ExecuteScalar("select count(*) from ble_device_list  where id>0").ToInt();
            
-            var ob = db.GetSingle<BleDeviceList>("ble_device_list", "*", $"device_mac='{deviceMac}'");
+            var existing = db.GetSingle<BleDeviceList>("ble_device_list", "*", $"device_mac='{deviceMac}'");
             // A MAC already stored anywhere ends the add with a message and no insert.
-            if (ob.IsNotEmpty())
+            if (existing.IsNotEmpty())
             {
                 MessageBox.Show(MultiLanguageUtil.GetDicText(languageDictList, "btnSave_Click_Msg8", "已经存在设备，不需要重复添加"), MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"),
                  MessageBoxButtons.OK, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
@@ -457,16 +454,16 @@ namespace DAS_Main
             {
                 //已经存在的ble设备跳过
 
-                var ifHave = false;
+                var isContains = false;
                 foreach (var b in bleList)
                 {
                     if (dr["device_mac"].ToString() == b.DeviceMac)
                     {
-                        ifHave = true;
+                        isContains = true;
                         break;
                     }
                 }
-                if (ifHave)
+                if (isContains)
                     continue;
 
                 var newble = new BleCore();
@@ -512,7 +509,7 @@ namespace DAS_Main
                 {
                     Console.WriteLine("ble 信息：获得值\r\n");
 
-                    var v = bleDevice.ParseValue(data);
+                    bleDevice.ParseValue(data);
                 };
 
                 // Added to bleList before connecting starts, so a repeat call skips this MAC even
@@ -522,7 +519,7 @@ namespace DAS_Main
                 {
                     // The connect runs on a thread pool thread so a slow connection does not block
                     // the dialog.
-                    newble.ConnectA(true);
+                    newble.ConnectByMac(true);
                 });
 
             }
@@ -546,8 +543,6 @@ namespace DAS_Main
             //row index=-1 i,e(消息头)  
             if (e.RowIndex >= 0)
             {
-                //取出被点击的那一行（即获得该行的DataGridViewRow数据信息
-                DataGridViewRow dgr = dgDeviceList.Rows[e.RowIndex];  //通过这个DataGridViewRow就可以获取你想要的信息了
                 this.dgDeviceList.Rows[e.RowIndex].Selected = true; //选中
             }
         }
@@ -560,8 +555,6 @@ namespace DAS_Main
         private void dgDeviceList_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             var rowIndex = dgDeviceList.SelectedCells[0].RowIndex;
-            var value = dgDeviceList.Rows[rowIndex].Cells[0].Value;
-
             if (dgDeviceList.Columns[e.ColumnIndex].Name == "edit")
             {
                 string id = dgDeviceList.Rows[rowIndex].Cells["id"].Value.ToString();
@@ -576,15 +569,15 @@ namespace DAS_Main
             {
                 var id = dgDeviceList.Rows[rowIndex].Cells["id"].Value.ToString();
                 var confirmText = MultiLanguageUtil.GetDicText(languageDictList, "btnDelete_Click_ConfirmText", "确定要删除么？");
-                var dr = MessageBox.Show(confirmText, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"),
+                var result = MessageBox.Show(confirmText, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"),
                  MessageBoxButtons.OKCancel, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"),
                  MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnCancelText", "取消"),
                  MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnYesText", "是"),
                  MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnNoText", "否"));
-                if (dr == DialogResult.OK)
+                if (result == DialogResult.OK)
                 {
-                    var ob = db.GetSingle<BleDeviceList>("ble_device_list", "*", $"id={id}");
-                    if (ob.IsEmpty())
+                    var device = db.GetSingle<BleDeviceList>("ble_device_list", "*", $"id={id}");
+                    if (device.IsEmpty())
                     {
                         MessageBox.Show(MultiLanguageUtil.GetDicText(languageDictList, "btnDelete_Click_Msg2", "没有找到设备"), MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"),
                  MessageBoxButtons.OK, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
@@ -612,7 +605,7 @@ namespace DAS_Main
                     {
                         // This runs whether or not the delete above succeeded, and any exception
                         // from the handler is discarded.
-                        BleDeviceDeleteHandler?.Invoke(ob.device_mac);
+                        BleDeviceDeleteHandler?.Invoke(device.device_mac);
                     }
                     catch { }
 
@@ -626,14 +619,10 @@ namespace DAS_Main
         {
             if (e.RowIndex >= 0)
             {
-                //取出被点击的那一行（即获得该行的DataGridViewRow数据信息
-                DataGridViewRow dgr = dgSearchList.Rows[e.RowIndex];  //通过这个DataGridViewRow就可以获取你想要的信息了
                 this.dgSearchList.Rows[e.RowIndex].Selected = true; //选中
             }
 
             var rowIndex = dgSearchList.SelectedCells[0].RowIndex;
-            var value = dgSearchList.Rows[rowIndex].Cells[0].Value;
-
             if (dgSearchList.Columns[e.ColumnIndex].Name == "add_device")
             {
                 var name = dgSearchList.Rows[rowIndex].Cells["device_name"].Value.ToString();
@@ -720,8 +709,8 @@ namespace DAS_Main
             }
 
             // 获得已经存在的点位信息，并剔除掉                                                    
-            var dtPP = db.Select("project_device_list", "*", $"project_id={projectId}", "id asc");
-            foreach (DataRow row in dtPP.Rows)
+            var dtWiredDevices = db.Select("project_device_list", "*", $"project_id={projectId}", "id asc");
+            foreach (DataRow row in dtWiredDevices.Rows)
             {
                 var val = row["point_list"].ToString().Split(',');
                 foreach (var v in val)
@@ -732,8 +721,8 @@ namespace DAS_Main
             }
 
             // ble
-            var dtBB = db.Select("ble_device_list", "*", $"project_id={projectId}", "id asc");
-            foreach (DataRow row in dtBB.Rows)
+            var dtBleDevices = db.Select("ble_device_list", "*", $"project_id={projectId}", "id asc");
+            foreach (DataRow row in dtBleDevices.Rows)
             {
                 var val = row["point_list"].ToString().Split(',');
                 foreach (var v in val)
@@ -745,9 +734,9 @@ namespace DAS_Main
 
             //重新测点显示
             chklstPointList.Items.Clear();
-            foreach (var rr in rePointList)
+            foreach (var point in rePointList)
             {
-                chklstPointList.Items.Add(rr);
+                chklstPointList.Items.Add(point);
             }
         }
 
@@ -757,36 +746,36 @@ namespace DAS_Main
         /// </summary>
         private void editInit()
         {
-            var ob = db.GetSingle<BleDeviceList>("ble_device_list", "*", $"id={editDeviceId}");
+            var device = db.GetSingle<BleDeviceList>("ble_device_list", "*", $"id={editDeviceId}");
 
             groupBox1.Visible = true;
 
-            txtDeviceName.Text = ob.device_name;
-            lblDeviceMac.Text = ob.device_mac;
-            chkStatus.Checked = (ob.status == 1 ? true : false);
+            txtDeviceName.Text = device.device_name;
+            lblDeviceMac.Text = device.device_mac;
+            chkStatus.Checked = device.status == 1;
             lblStatus.Text = "";
             btnTest.Enabled = true;
 
-            var reDevList = new List<int>();
+            var rePointList = new List<int>();
             for (int i = 1; i <= 64; i++)
             {
-                reDevList.Add(i);
+                rePointList.Add(i);
             }
             // 获得已经存在的点位信息，并剔除掉                                                    
-            var dtPP = db.Select("project_device_list", "*", $"project_id={projectId}", "id asc");
-            foreach (DataRow row in dtPP.Rows)
+            var dtWiredDevices = db.Select("project_device_list", "*", $"project_id={projectId}", "id asc");
+            foreach (DataRow row in dtWiredDevices.Rows)
             {
                 var val = row["point_list"].ToString().Split(',');
                 foreach (var v in val)
                 {
                     var point = v.ToInt();
-                    reDevList.Remove(point);
+                    rePointList.Remove(point);
                 }
             }
 
             // ble
-            var dtBB = db.Select("ble_device_list", "*", $"project_id={projectId}", "id asc");
-            foreach (DataRow row in dtBB.Rows)
+            var dtBleDevices = db.Select("ble_device_list", "*", $"project_id={projectId}", "id asc");
+            foreach (DataRow row in dtBleDevices.Rows)
             {
                 if (row["id"].ToInt() == editDeviceId)
                     continue;
@@ -794,23 +783,23 @@ namespace DAS_Main
                 foreach (var v in val)
                 {
                     var point = v.ToInt();
-                    reDevList.Remove(point);
+                    rePointList.Remove(point);
                 }
             }
 
             //重新测点显示
             chklstPointList.Items.Clear();
-            foreach (var rr in reDevList)
+            foreach (var point in rePointList)
             {
-                chklstPointList.Items.Add(rr);
+                chklstPointList.Items.Add(point);
             }
             //勾选
-            var attr = ob.point_list.Split(',');
+            var devicePoints = device.point_list.Split(',');
             for (int i = 0; i < chklstPointList.Items.Count; i++)
             {
                 // Matching is by exact string, so stored "3,12" checks items 3 and 12; btnSave
                 // writes the list with no spaces, which keeps this match working.
-                if (attr.Contains(chklstPointList.Items[i].ToString()))
+                if (devicePoints.Contains(chklstPointList.Items[i].ToString()))
                 {
                     chklstPointList.SetItemChecked(i, true);
                 }
@@ -851,31 +840,31 @@ namespace DAS_Main
                 // 修改设备
                 if (editDeviceId > 0)
                 {
-                    var ob = db.GetSingle<BleDeviceList>("ble_device_list", "*", $"id={editDeviceId}");
-                    if (ob.IsEmpty())
+                    var device = db.GetSingle<BleDeviceList>("ble_device_list", "*", $"id={editDeviceId}");
+                    if (device.IsEmpty())
                     {
                         MessageBox.Show(MultiLanguageUtil.GetDicText(languageDictList, "btnSave_Click_Msg7", "修改时，无法找到设备信息"), MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"),
                  MessageBoxButtons.OK, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
                         return;
                     }
 
-                    ob.device_name = txtDeviceName.Text;
-                    ob.point_list = pointList;
-                    ob.status = chkStatus.Checked ? 1 : 0;
-                    ob.update_time = DateTime.Now;
+                    device.device_name = txtDeviceName.Text;
+                    device.point_list = pointList;
+                    device.status = chkStatus.Checked ? 1 : 0;
+                    device.update_time = DateTime.Now;
 
                     Dictionary<string, object> dic = new Dictionary<string, object>();
-                    dic.Add("device_name", ob.device_name);
-                    dic.Add("point_list", ob.point_list);
-                    dic.Add("status", ob.status);
-                    dic.Add("update_time", ob.update_time.ToString("yyyy-MM-dd HH:mm:ss"));
+                    dic.Add("device_name", device.device_name);
+                    dic.Add("point_list", device.point_list);
+                    dic.Add("status", device.status);
+                    dic.Add("update_time", device.update_time.ToString("yyyy-MM-dd HH:mm:ss"));
 
                     try
                     {
                         db.Update("ble_device_list", dic, $"id={editDeviceId}");
 
                         // 调用后台管理的修改
-                        BleDeviceModifyHandler?.Invoke(ob);
+                        BleDeviceModifyHandler?.Invoke(device);
                     }
                     catch (Exception ex)
                     {
@@ -887,8 +876,8 @@ namespace DAS_Main
                 {
                     // The add path rejects a MAC already stored in any project, the same rule
                     // DeviceAddNew uses.
-                    var ob = db.GetSingle<BleDeviceList>("ble_device_list", "*", $"device_mac='{lblDeviceMac.Text}'");
-                    if (ob.IsNotEmpty())
+                    var existing = db.GetSingle<BleDeviceList>("ble_device_list", "*", $"device_mac='{lblDeviceMac.Text}'");
+                    if (existing.IsNotEmpty())
                     {
                         MessageBox.Show(MultiLanguageUtil.GetDicText(languageDictList, "btnSave_Click_Msg8", "已经存在设备，不需要重复添加"), MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"),
                  MessageBoxButtons.OK, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));

@@ -76,21 +76,21 @@ namespace DAS_Main
         /// Shows the add/edit panel for the device; its points are 1..64 less the points other wired
         /// devices (the edited one excepted) and the Bluetooth devices use.
         /// </summary>
-        private void editInit(ProjectDeviceList ob)
+        private void editInit(ProjectDeviceList device)
         {
             groupBox1.Visible = true;
 
-            txtDeviceName.Text = ob.device_name;
-            cboComPort.Text = ob.com_port;
-            cboBaudRate.SelectedItem = ob.baud_rate.ToString();
-            cboChannel.SelectedItem = ob.channel.ToString();
-            chkStatus.Checked = (ob.status == 1 ? true : false);
+            txtDeviceName.Text = device.device_name;
+            cboComPort.Text = device.com_port;
+            cboBaudRate.SelectedItem = device.baud_rate.ToString();
+            cboChannel.SelectedItem = device.channel.ToString();
+            chkStatus.Checked = device.status == 1;
 
             var rePointList = Enumerable.Range(1, 64).ToList();
             // 获得已经存在的点位信息，并剔除掉
-            var dtPP = db.Select("project_device_list", "point_list", "project_id=@project_id and id<>@id", "", new Dictionary<string, object> { { "project_id", projectId }, { "id", editDeviceId } });
-            var dtBB = db.Select("ble_device_list", "point_list", "project_id=@project_id", "", new Dictionary<string, object> { { "project_id", projectId } });
-            foreach (DataRow row in dtPP.Rows.Cast<DataRow>().Concat(dtBB.Rows.Cast<DataRow>()))
+            var dtWiredDevices = db.Select("project_device_list", "point_list", "project_id=@project_id and id<>@id", "", new Dictionary<string, object> { { "project_id", projectId }, { "id", editDeviceId } });
+            var dtBleDevices = db.Select("ble_device_list", "point_list", "project_id=@project_id", "", new Dictionary<string, object> { { "project_id", projectId } });
+            foreach (DataRow row in dtWiredDevices.Rows.Cast<DataRow>().Concat(dtBleDevices.Rows.Cast<DataRow>()))
             {
                 foreach (var v in row["point_list"].ToString().Split(','))
                 {
@@ -99,11 +99,11 @@ namespace DAS_Main
             }
 
             //重新测点显示，勾选设备自己的测点
-            var attr = (ob.point_list ?? "").Split(',');
+            var devicePoints = (device.point_list ?? "").Split(',');
             chklstPointList.Items.Clear();
-            foreach (var rr in rePointList)
+            foreach (var point in rePointList)
             {
-                chklstPointList.Items.Add(rr, attr.Contains(rr.ToString()));
+                chklstPointList.Items.Add(point, devicePoints.Contains(point.ToString()));
             }
         }
 
@@ -133,12 +133,12 @@ namespace DAS_Main
             if (dgDeviceList.Columns[e.ColumnIndex].Name == "delete")
             {
                 var confirmText = MultiLanguageUtil.GetDicText(languageDictList, "btnDelete_Click_ConfirmText", "确定要删除么？");
-                var dr = MessageBox.Show(confirmText, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"),
+                var result = MessageBox.Show(confirmText, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"),
                  MessageBoxButtons.OKCancel, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"),
                  MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnCancelText", "取消"),
                  MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnYesText", "是"),
                  MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnNoText", "否"));
-                if (dr == DialogResult.OK)
+                if (result == DialogResult.OK)
                 {
                     try
                     {

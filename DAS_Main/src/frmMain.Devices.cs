@@ -1076,7 +1076,7 @@ namespace DAS_Main
                 bleUpdateDeviceListNowValue(bleDev, outputData);
             };
             //设备配对成功事件，系统会弹窗处理输入pin码流程。可以在此方法中刷新设备状态到ui界面，可以尝试设备连接。
-            device.PairSuccessed += ble =>
+            device.PairSucceeded += ble =>
             {
                 if (frmBleManagerCache == null)
                 {

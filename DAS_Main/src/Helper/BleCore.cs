@@ -231,7 +231,7 @@ namespace DAS_Main.Helper
         /// <summary>
         /// 设备配对成功
         /// </summary>
-        public event Action<BluetoothLEDevice> PairSuccessed;
+        public event Action<BluetoothLEDevice> PairSucceeded;
 
         #endregion
 
@@ -415,7 +415,7 @@ namespace DAS_Main.Helper
         #region 配对
 
         /// <summary>
-        /// 配对设备，成功（或已配对）时触发 PairSuccessed
+        /// 配对设备，成功（或已配对）时触发 PairSucceeded
         /// </summary>
         /// <param name="bluetoothAddress">整型的蓝牙地址</param>
         public async Task<bool> Pairing(ulong bluetoothAddress)
@@ -442,7 +442,7 @@ namespace DAS_Main.Helper
                 }
 
                 OnLog(MsgType.Info, "配对成功 " + device.Name + " " + bluetoothAddress.BluetoothAddressToMacString());
-                PairSuccessed?.Invoke(device);
+                PairSucceeded?.Invoke(device);
                 return true;
             }
             catch (Exception e)
@@ -478,7 +478,7 @@ namespace DAS_Main.Helper
         /// 按 DeviceMac（或 DeviceBluetoothAddress）连接本设备
         /// </summary>
         /// <param name="isScan">连接不上（设备不在范围内）时扫描，找到后再连接</param>
-        public async Task<bool> ConnectA(bool isScan)
+        public async Task<bool> ConnectByMac(bool isScan)
         {
             ulong address = OwnAddress();
             bool ok = address != 0 && await Connect("", DeviceId, address);

@@ -22,7 +22,7 @@ namespace DAS_Main.Helper
         {
             string hex = address.ToString("X12");
             string[] parts = new string[6];
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < parts.Length; i++)
             {
                 parts[i] = hex.Substring(i * 2, 2);
             }
