@@ -83,8 +83,6 @@ namespace DAS_Main.Common
         public List<string> GetCmdList(byte[] buffer)
         {
             List<string> listStr = new List<string>();
-            string sr = CommonHelper.byteToHexStr(buffer, true).Replace(" ", "");
-
             for (int i = 0; i < buffer.Length; i++)
             {
                 int start = i;
@@ -115,8 +113,8 @@ namespace DAS_Main.Common
                         }
                         byte[] bytes = listByte.ToArray();
                         //记录指令
-                        string cmd = CommonHelper.byteToHexStr(bytes, true).Replace(" ", "").Trim(); ;
-                        listStr.Add(cmd);
+                        string frame = CommonHelper.byteToHexStr(bytes, true).Replace(" ", "").Trim();
+                        listStr.Add(frame);
                     }
                 }
             }
@@ -178,7 +176,6 @@ namespace DAS_Main.Common
                 return;
             }
 
-            byte[] dataBuffer = new byte[sendStr.Length / 2];
             byte[] byteArray = CommonHelper.StringToByteArray(sendStr);
             WriteData(byteArray);
         }
@@ -215,10 +212,7 @@ namespace DAS_Main.Common
             // missing channels stay flagged as errors.
             System.Threading.Thread.Sleep(300);
             byte[] input = ReadData();
-            string hexStr = CommonHelper.byteToHexStr(input, true);
-
-            var result = ExplainDataToModel(input);
-            return result;
+            return ExplainDataToModel(input);
         }
 
         /// <summary>
@@ -229,9 +223,7 @@ namespace DAS_Main.Common
         {
             byte[] input = CommonHelper.StringToByteArray("0103303F81EB8501F2FFFFFFFF02FFFFFFFFFF03FFFFFFFFFF04FFFFFFFFFF05FFFFFFFFFF06FFFFFFFFFF07FFFFFFFFFF08FF8C3E");
 
-            byte[] input2 = input;
-            var result = ExplainDataToModel(input2);
-            return result;
+            return ExplainDataToModel(input);
         }
 
         /// <summary>
@@ -242,7 +234,7 @@ namespace DAS_Main.Common
         public string ExplainData(byte[] byteArray)
         {
             CollectionData data = new CollectionData();
-            StringBuilder msg = new StringBuilder();
+            StringBuilder sb = new StringBuilder();
             // This uses the same 6-byte record layout as ExplainDataToModel, but without the
             // length guard. A channel byte with no PointN property, as in a record of six 0xFF
             // bytes, is skipped, so the 异常 branch below is not reached for such a record, as in
@@ -250,14 +242,14 @@ namespace DAS_Main.Common
             for (int i = 3; i < byteArray.Length - 2; i += 6)
             {
                 int channel = byteArray[i + 4];
-                int index = Convert.ToInt32(channel.ToString());
+                int index = channel;
                 if (data.GetType().GetProperty("Point" + index.ToString()) == null) continue;
-                msg.Append(" 通道：" + channel.ToString() + ", ");
+                sb.Append(" 通道：" + channel.ToString() + ", ");
 
                 if (byteArray[i] == 0xFF && byteArray[i + 1] == 0xFF && byteArray[i + 2] == 0xFF
                     && byteArray[i + 3] == 0xFF && byteArray[i + 4] == 0xFF && byteArray[i + 5] == 0xFF)
                 {
-                    msg.Append(" 异常！");
+                    sb.Append(" 异常！");
                     data.GetType().GetProperty("Point" + index.ToString()).SetValue(data, decimal.Zero);
                     data.GetType().GetProperty("Point" + index.ToString() + "_Err").SetValue(data, 1);
                 }
@@ -269,19 +261,19 @@ namespace DAS_Main.Common
                         decimal value = Convert.ToDecimal(Math.Round(ByteArraysToSingle(byteArray, i), unit_digit.Digit));
                         data.GetType().GetProperty("Point" + index.ToString()).SetValue(data, value);
 
-                        msg.AppendFormat("数据：{0} {1} ", ByteArraysToSingle(byteArray, i), unit_digit.Unit);
-                        msg.AppendFormat("状态 = {0} \r\n", unit_digit.Status == 1 ? "记录" : "无要求");
+                        sb.AppendFormat("数据：{0} {1} ", ByteArraysToSingle(byteArray, i), unit_digit.Unit);
+                        sb.AppendFormat("状态 = {0} \r\n", unit_digit.Status == 1 ? "记录" : "无要求");
                     }
                     else
                     {
-                        msg.Append("数据：异常！\r\n");
+                        sb.Append("数据：异常！\r\n");
                         data.GetType().GetProperty("Point" + index.ToString()).SetValue(data, decimal.Zero);
                         data.GetType().GetProperty("Point" + index.ToString() + "_Err").SetValue(data, 1);
                     }
                 }
             }
 
-            return msg.ToString();
+            return sb.ToString();
         }
 
         /// <summary>
@@ -323,7 +315,7 @@ namespace DAS_Main.Common
                     // The channel byte selects the property PointN by name, so only channels 1 to
                     // 8 land in the model; any other value finds no property and is skipped.
                     int channel = byteArray[i + 4];
-                    int index = Convert.ToInt32(channel.ToString());
+                    int index = channel;
                     var prop = data.GetType().GetProperty("Point" + index.ToString());
                     if (prop == null) continue;
                     // A record of six 0xFF bytes marks a channel with no valid reading. Its

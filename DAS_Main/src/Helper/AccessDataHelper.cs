@@ -106,9 +106,9 @@ namespace DAS_Main.Helper
         /// <summary>
         /// 返回查询的数据的表  使用的是dataReader....
         /// </summary>
-        /// <param name="str">sql语句</param>
+        /// <param name="sqlStr">sql语句</param>
         /// <returns>返回数据表</returns>
-        public OleDbDataReader GetOleDbDataReader(string str)
+        public OleDbDataReader GetOleDbDataReader(string sqlStr)
         {
             // Any earlier failure left in errMsg makes this return null, even after a successful
             // Open.
@@ -119,7 +119,7 @@ namespace DAS_Main.Helper
             }
             try
             {
-                OleDbCommand cmd = new OleDbCommand(str, conn);
+                OleDbCommand cmd = new OleDbCommand(sqlStr, conn);
 
                 // CloseConnection shuts the shared conn when the caller disposes the reader. The
                 // next call's Open reopens it.
@@ -150,11 +150,11 @@ namespace DAS_Main.Helper
             {
                 DataSet ds = new DataSet();
 
-                OleDbDataAdapter oleDataApter = new OleDbDataAdapter(sqlStr, conn);
+                OleDbDataAdapter adapter = new OleDbDataAdapter(sqlStr, conn);
 
                 // Fill leaves the connection in whatever state it found it, so conn stays open
                 // after this call.
-                oleDataApter.Fill(ds);
+                adapter.Fill(ds);
 
                 return ds;
             }
@@ -213,9 +213,7 @@ namespace DAS_Main.Helper
 
                 // Returns the number of rows affected. 0 means the command ran but matched
                 // nothing, which is distinct from the -1 failure value.
-                int tempRun = cmd.ExecuteNonQuery();
-
-                return tempRun;
+                return cmd.ExecuteNonQuery();
             }
             catch (OleDbException e)
             {
@@ -243,9 +241,7 @@ namespace DAS_Main.Helper
 
                 // Returns null when there is no row and DBNull.Value when the first column is
                 // NULL. A failure also returns null.
-                object pt = cmd.ExecuteScalar();
-
-                return pt;
+                return cmd.ExecuteScalar();
             }
             catch (OleDbException e)
             {

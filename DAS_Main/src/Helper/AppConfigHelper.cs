@@ -56,12 +56,12 @@ namespace DAS_Main.Helper
             // returns for a missing node.
             Config.DatabaseFilePath = XmlHelper.GetFirstChildNodeText(root, "DatabaseFilePath");
 
-            XmlNode menuHisotryListEle = xmlDoc.SelectSingleNode("/Config/MenuHisotryList");
-            if (menuHisotryListEle == null)
+            XmlNode menuHistoryListEle = xmlDoc.SelectSingleNode("/Config/MenuHisotryList");
+            if (menuHistoryListEle == null)
             {
                 return;
             }
-            XmlNodeList menus = XmlHelper.GetChildNodesByName(menuHisotryListEle, "menu");
+            XmlNodeList menus = XmlHelper.GetChildNodesByName(menuHistoryListEle, "menu");
             Config.MenuHisotryList = new List<string>();
             // Entries keep document order, with the most recent first, as InsertMenuHistoryList
             // produces them.
@@ -96,18 +96,18 @@ namespace DAS_Main.Helper
                 ele.InnerText = Config.DatabaseFilePath;
             }
 
-            XmlNode menuHisotryListEle = xmlDoc.SelectSingleNode("/Config/MenuHisotryList");
-            if (menuHisotryListEle == null)
+            XmlNode menuHistoryListEle = xmlDoc.SelectSingleNode("/Config/MenuHisotryList");
+            if (menuHistoryListEle == null)
             {
-                menuHisotryListEle = xmlDoc.DocumentElement.AppendChild(xmlDoc.CreateElement("MenuHisotryList"));
+                menuHistoryListEle = xmlDoc.DocumentElement.AppendChild(xmlDoc.CreateElement("MenuHisotryList"));
             }
             // RemoveAll also drops its attributes before the current history is written back.
-            menuHisotryListEle.RemoveAll();
+            menuHistoryListEle.RemoveAll();
             foreach (string menu in Config.MenuHisotryList)
             {
                 XmlNode newNode = xmlDoc.CreateElement("menu");
                 newNode.InnerText = menu;
-                menuHisotryListEle.AppendChild(newNode);
+                menuHistoryListEle.AppendChild(newNode);
             }
 
             xmlDoc.Save(XmlFilePath);

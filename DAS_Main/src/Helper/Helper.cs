@@ -203,7 +203,7 @@ namespace DAS_Main.Helper
             uint nCRC = 0xFFFF;
             for (i = 0; i < pBuf.Length; i++)
             {
-                nCRC = nCRC ^ (uint)pBuf[i];
+                nCRC = nCRC ^ pBuf[i];
                 for (j = 0; j < 8; j++)
                 {
                     if ((nCRC & 0x0001) != 0)
@@ -329,7 +329,7 @@ namespace DAS_Main.Helper
         /// <returns></returns>
         public static Dictionary<string, string> ReadXMLText(Form form, string language)
         {
-            string FormControlName = form.GetType().ToString();
+            string formTypeName = form.GetType().ToString();
             try
             {
                 Dictionary<string, string> resultDict = new Dictionary<string, string>();
@@ -349,7 +349,7 @@ namespace DAS_Main.Helper
                 XmlNode rootNode = xmlDoc.DocumentElement;
                 // The key is form.GetType().ToString(), the namespace-qualified type name. It
                 // matches the FullName lookup used in SetTextContentForAllControls.
-                XmlNode formNameNode = rootNode.SelectSingleNode(String.Format(@"Form/FormName[@Name='{0}']", FormControlName));
+                XmlNode formNameNode = rootNode.SelectSingleNode(String.Format(@"Form/FormName[@Name='{0}']", formTypeName));
                 if (formNameNode == null)
                 {
                     return resultDict;
@@ -358,7 +358,7 @@ namespace DAS_Main.Helper
                 // The form's own title is stored under the type name, and control texts under the
                 // control names. A Control with a Name but no Text is skipped, and of a duplicate
                 // Name the last one counts.
-                resultDict.Add(FormControlName, formNameNode.SelectSingleNode(@"@Text").InnerText);
+                resultDict.Add(formTypeName, formNameNode.SelectSingleNode(@"@Text").InnerText);
                 XmlNodeList controlsNodeList = formNameNode.ParentNode.SelectNodes(@"Controls/Control");
                 foreach (XmlNode item in controlsNodeList)
                 {
@@ -385,10 +385,10 @@ namespace DAS_Main.Helper
         /// <param name="language">多语言类型（英文，中文）</param>
         public static void SetTextContentForAllControls(Form form, Dictionary<string, string> dict)
         {
-            string val = form.GetType().FullName;
-            if (dict.ContainsKey(val))
+            string formTypeName = form.GetType().FullName;
+            if (dict.ContainsKey(formTypeName))
             {
-                form.Text = dict[val];
+                form.Text = dict[formTypeName];
             }
 
             for (int i = 0; i < dict.Count; i++)
@@ -408,7 +408,6 @@ namespace DAS_Main.Helper
             {
                 if (item is MenuStrip)
                 {
-                    string name = ((Control)item).Name;
                     foreach (ToolStripMenuItem sm in ((MenuStrip)item).Items)
                     {
                         bool isHave = false;
@@ -438,7 +437,6 @@ namespace DAS_Main.Helper
                                     {
                                         continue;
                                     }
-                                    isHave = true;
                                     subItem.Text = item2.Value;
                                 }
                             }
@@ -470,7 +468,7 @@ namespace DAS_Main.Helper
         /// <returns></returns>
         public static Dictionary<string, string> ReadXMLTextList(Form form, string language)
         {
-            string FormControlName = form.GetType().ToString();
+            string formTypeName = form.GetType().ToString();
             try
             {
                 Dictionary<string, string> resultDict = new Dictionary<string, string>();
@@ -490,7 +488,7 @@ namespace DAS_Main.Helper
 
 
                 XmlNode rootNode = xmlDoc.DocumentElement;
-                XmlNode formNameNode = rootNode.SelectSingleNode(String.Format(@"Form/FormName[@Name='{0}']", FormControlName));
+                XmlNode formNameNode = rootNode.SelectSingleNode(String.Format(@"Form/FormName[@Name='{0}']", formTypeName));
                 if (formNameNode == null)
                 {
                     return resultDict;
@@ -526,13 +524,10 @@ namespace DAS_Main.Helper
         /// <returns></returns>
         public static string GetDicText(Dictionary<string, string> dictList, string keyName, string defaultValue = "")
         {
-            //如果为空，则先赋值给默认值
-            string returnValue = defaultValue;
-
             int num = dictList.Keys.Where(s => s == keyName).Count();
 
             // Returns defaultValue when the key is absent, instead of throwing like the indexer.
-            return num > 0 ? dictList[keyName] : returnValue;
+            return num > 0 ? dictList[keyName] : defaultValue;
         }
     }
 
@@ -614,7 +609,7 @@ namespace DAS_Main.Helper
                     CancelButton = btnCancel;
                     // With three buttons this case builds its own panel and returns, skipping the
                     // shared panel below.
-                    FlowLayoutPanel flowLayoutPanel3 = new FlowLayoutPanel()
+                    FlowLayoutPanel yesNoCancelPanel = new FlowLayoutPanel()
                     {
                         Dock = DockStyle.Bottom,
                         FlowDirection = FlowDirection.RightToLeft,
@@ -623,10 +618,10 @@ namespace DAS_Main.Helper
                     };
                     // The panel flows right to left, so the first button added ends up rightmost.
                     // Here the order on screen is Yes, No, Cancel from left to right.
-                    flowLayoutPanel3.Controls.Add(btnCancel);
-                    flowLayoutPanel3.Controls.Add(btnNo);
-                    flowLayoutPanel3.Controls.Add(btnOk);
-                    this.Controls.Add(flowLayoutPanel3);
+                    yesNoCancelPanel.Controls.Add(btnCancel);
+                    yesNoCancelPanel.Controls.Add(btnNo);
+                    yesNoCancelPanel.Controls.Add(btnOk);
+                    this.Controls.Add(yesNoCancelPanel);
                     return;
             }
 
@@ -852,7 +847,7 @@ namespace DAS_Main.Helper
 
             int bytesToRead = serialPort.BytesToRead;
             byte[] readBuffer = new byte[bytesToRead];
-            int count = serialPort.Read(readBuffer, 0, bytesToRead);
+            serialPort.Read(readBuffer, 0, bytesToRead);
 
 
             // Holds the last chunk read, not the whole reply.
@@ -866,7 +861,7 @@ namespace DAS_Main.Helper
         {
             // 读取数据
             System.IO.Ports.SerialPort sp = (System.IO.Ports.SerialPort)sender;
-            string data = sp.ReadExisting();
+            sp.ReadExisting();
 
         }
 
