@@ -707,7 +707,7 @@ namespace DAS_Main
                 if (Ext.IsEmpty(frmPlayerCache))
                 {
                     frmPlayerCache = new frmPlayer();
-                    frmPlayerCache.PlayAlertWavOnceEx();
+                    frmPlayerCache.PlayAlertWavLooping();
                 }
             }
         }

@@ -21,7 +21,7 @@ namespace DAS_Main
         /// <summary>
         /// 循环播放报警声音，直到 PlayStop
         /// </summary>
-        public void PlayAlertWavOnceEx()
+        public void PlayAlertWavLooping()
         {
             try
             {
@@ -29,7 +29,7 @@ namespace DAS_Main
             }
             catch (Exception ex)
             {
-                Console.WriteLine("PlayAlertWavOnceEx 时出错，" + ex.Message);
+                Console.WriteLine("PlayAlertWavLooping 时出错，" + ex.Message);
             }
         }
 

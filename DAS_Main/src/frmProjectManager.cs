@@ -48,10 +48,10 @@ namespace DAS_Main
 
             // Columns are matched to headers by position. The translated header text must hold
             // exactly these seven names, comma separated, in this order. Fewer entries make
-            // headerlist[j] throw.
-            string[] datalist =new string[] { "project_name", "batch_number", "serial_number", "auto_increment", "repeat_count",
+            // reservedTexts[j] throw.
+            string[] reservedColumns =new string[] { "project_name", "batch_number", "serial_number", "auto_increment", "repeat_count",
                  "update_time", "op_open" };
-            string[] headerlist = MultiLanguageUtil.GetDicText(languageDictList, "ProjectDataGridColumns", "项目名称,批次编号,起始序号,自增量,重复测试次数,修改时间,打开项目")
+            string[] reservedTexts = MultiLanguageUtil.GetDicText(languageDictList, "ProjectDataGridColumns", "项目名称,批次编号,起始序号,自增量,重复测试次数,修改时间,打开项目")
                 .Split(',');
             dtProjectList = GetProjectDataList();
             dgProjectList.DataSource = dtProjectList;
@@ -61,14 +61,14 @@ namespace DAS_Main
                  
                 
              
-                bool bHave = false;
-                for (int j = 0; j < datalist.Length; j++)
+                bool show = false;
+                for (int j = 0; j < reservedColumns.Length; j++)
                 {
-                    if (col.Name == datalist[j])
+                    if (col.Name == reservedColumns[j])
                     {
-                        bHave = true;
+                        show = true;
                         
-                        col.HeaderText = headerlist[j];
+                        col.HeaderText = reservedTexts[j];
                     }
                 }
                 if(col.Name== "id")
@@ -84,9 +84,9 @@ namespace DAS_Main
                     // supplies the button caption in the chosen language.
                     col.DefaultCellStyle.NullValue = MultiLanguageUtil.GetDicText(languageDictList, "ProjectDataGridColumns_op_open_Text", "打开");
                 }
-                // Only columns named in datalist are shown, so any other grid column is hidden
+                // Only columns named in reservedColumns are shown, so any other grid column is hidden
                 // even if the designer makes it visible.
-                col.Visible = bHave;
+                col.Visible = show;
 
                  
             }
@@ -209,8 +209,7 @@ namespace DAS_Main
                 dic.Add("create_time", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                 dic.Add("update_time", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 
-                var newid = db.Insert("project", dic);
-                model.id = newid;
+                model.id = db.Insert("project", dic);
 
                 dtProjectList = GetProjectDataList();
                 dgProjectList.DataSource = dtProjectList;
@@ -268,9 +267,9 @@ namespace DAS_Main
                     var dic = ModelBase.ObjectToDictionary(pconfig, new List<string> { "id" });
                     db.Insert("project_config", dic);
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    CustomMessageBox.Show(ex2.Message, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"), MessageBoxButtons.OK, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
+                    CustomMessageBox.Show(ex.Message, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxCaption", "消息"), MessageBoxButtons.OK, MultiLanguageUtil.GetDicText(languageDictList, "MessageBoxBtnOkText", "确定"));
                     return;
                 }
             }
@@ -370,8 +369,6 @@ namespace DAS_Main
         {
             var projectList = Project.ConvertToModelList(
                db.Select("project", "*", "id>0"));
-            dtProjectList = null;
-
             dtProjectList = projectList.ToDataTable((Project d) => new object[] { projectList });
             dgProjectList.DataSource = dtProjectList;
 
@@ -446,11 +443,7 @@ namespace DAS_Main
                 // A click on the header row arrives with RowIndex -1 and is ignored.
                 if (e.RowIndex < 0)
                     return;
-                var RowIndex = e.RowIndex;
-                var ColumnIndex = e.ColumnIndex;
-
-                var index = RowIndex;
-                int id = Lu.Util.Ext.ToInt(dgProjectList.Rows[index].Cells["id"].Value);
+                int id = Lu.Util.Ext.ToInt(dgProjectList.Rows[e.RowIndex].Cells["id"].Value);
                 // projectId is set on the main form before InitSystem loads the chosen project.
                 mainForm.projectId = id;
                 mainForm.InitSystem(id);
@@ -465,7 +458,6 @@ namespace DAS_Main
             {
                 return;
             }
-            DataGridViewRow row = dgProjectList.Rows[e.RowIndex];
             // Clicking any cell selects its whole row, because Modify, Copy and Delete act on
             // SelectedRows[0].
             dgProjectList.Rows[e.RowIndex].Selected = true;

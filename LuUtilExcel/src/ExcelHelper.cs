@@ -141,7 +141,7 @@ namespace Lu.Util.Excel
             anchor.Col2 = endColIndex + 1;
             anchor.Row2 = endRowIndex + 1;
 
-            IPicture picture = patriarch.CreatePicture(anchor, pictureIdx);
+            patriarch.CreatePicture(anchor, pictureIdx);
         }
 
         // 插入图片
@@ -169,7 +169,7 @@ namespace Lu.Util.Excel
             anchor.Row2 = rowIndex + 1;
 
             // 插入图片
-            IPicture picture = patriarch.CreatePicture(anchor, pictureIdx);
+            patriarch.CreatePicture(anchor, pictureIdx);
         }
 
         // 插入图片
@@ -190,7 +190,7 @@ namespace Lu.Util.Excel
                 anchor.Col2 = colIndex + 1;
                 anchor.Row2 = rowIndex + 1;
 
-                IPicture picture = patriarch.CreatePicture(anchor, pictureIdx);
+                patriarch.CreatePicture(anchor, pictureIdx);
             }
         }
 
@@ -200,7 +200,7 @@ namespace Lu.Util.Excel
             // 下移后续行并创建新行
             _currentSheet.ShiftRows(rowIndex, _currentSheet.LastRowNum, insertCount, true, false);
 
-            IRow newRow = _currentSheet.CreateRow(rowIndex);
+            _currentSheet.CreateRow(rowIndex);
 
         }
 
@@ -209,8 +209,7 @@ namespace Lu.Util.Excel
 
         public IRow CreateLastRow(int rowIndex)
         {
-            IRow newRow = _currentSheet.CreateRow(rowIndex);
-            return newRow;
+            return _currentSheet.CreateRow(rowIndex);
 
         }
 
